@@ -1,0 +1,228 @@
+// Stand-in for the NGUI UI library: widgets (labels, sprites, sliders, inputs), buttons, panels,
+// grids, scroll views, atlases, EventDelegate and the tweens, which move their values frame by frame
+// and then fire their finish callbacks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+    readonly Callback callback;
+    public bool oneShot;
+
+    public EventDelegate(Callback call) { callback = call; }
+    public EventDelegate(MonoBehaviour target, string methodName) { callback = () => target.SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver); }
+
+    public void Execute() { callback?.Invoke(); }
+
+    public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); list.Add(new EventDelegate(callback)); }
+    public static void Set(List<EventDelegate> list, EventDelegate del) { list.Clear(); list.Add(del); }
+    public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
+    public static void Add(List<EventDelegate> list, EventDelegate del) { list.Add(del); }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        foreach (EventDelegate d in list.ToList())
+        {
+            d.Execute();
+            if (d.oneShot) list.Remove(d);
+        }
+    }
+}
+
+public class UIWidget : MonoBehaviour
+{
+    public Color color = Color.white;
+    public int depth;
+    public int width = 100;
+    public int height = 100;
+    public float alpha { get { return color.a; } set { color.a = value; } }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = "";
+}
+
+public class UIAtlas : MonoBehaviour { }
+
+public class UISprite : UIWidget
+{
+    public UIAtlas atlas;
+    public string spriteName = "";
+    public float fillAmount = 1f;
+}
+
+public class UIPanel : MonoBehaviour
+{
+    public int depth;
+    public float alpha = 1f;
+}
+
+public class UIButton : MonoBehaviour
+{
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public Color defaultColor = Color.white;
+}
+
+public class UISlider : MonoBehaviour
+{
+    public float value;
+}
+
+public class UIInput : MonoBehaviour
+{
+    public string value = "";
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+    public static UIInput current;
+
+    /// <summary>The player's typing: sets the value and runs onSubmit.</summary>
+    public void Submit(string text)
+    {
+        value = text;
+        current = this;
+        EventDelegate.Execute(onSubmit);
+        current = null;
+    }
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public bool repositionNow;
+    void Update() { repositionNow = false; }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public void SetDragAmount(float x, float y, bool updateScrollbars) { }
+}
+
+public abstract class UITweener : MonoBehaviour
+{
+    public enum Style { Once, Loop, PingPong }
+    public Style style = Style.Once;
+    public float duration = 1f;
+    public float delay;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+    public static UITweener current;
+
+    float factor, started = -1;
+    bool forward = true;
+
+    public float tweenFactor { get { return factor; } }
+
+    void OnEnable() { started = -1; }
+
+    void Update()
+    {
+        if (started < 0) started = Time.time;
+        if (Time.time < started + delay) return;
+        float step = duration > 0 ? Time.deltaTime / duration : 1f;
+        factor += forward ? step : -step;
+        bool finished = false;
+        if (style == Style.Once && (factor >= 1f || factor <= 0f)) { factor = Mathf.Clamp01(factor); finished = true; }
+        else if (style == Style.Loop && factor > 1f) factor -= 1f;
+        else if (style == Style.PingPong && (factor > 1f || factor < 0f)) { factor = Mathf.Clamp01(factor); forward = !forward; }
+        Sample(factor);
+        if (finished)
+        {
+            enabled = false;
+            current = this;
+            EventDelegate.Execute(onFinished);
+            current = null;
+        }
+    }
+
+    public void Play(bool playForward)
+    {
+        forward = playForward;
+        enabled = true;
+    }
+    public void PlayForward() { Play(true); }
+    public void PlayReverse() { Play(false); }
+    public void ResetToBeginning()
+    {
+        factor = forward ? 0f : 1f;
+        started = -1;
+        Sample(factor);
+    }
+
+    protected abstract void Sample(float f);
+
+    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+    {
+        T tween = go.GetComponent<T>();
+        tween.style = Style.Once;
+        tween.duration = duration;
+        tween.factor = 0;
+        tween.forward = true;
+        tween.started = -1;
+        tween.enabled = true;
+        return tween;
+    }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f, to = 1f;
+    public float value
+    {
+        get { UIWidget w = Own<UIWidget>(); UIPanel p = Own<UIPanel>(); return w != null ? w.alpha : p != null ? p.alpha : 1f; }
+        set { UIWidget w = Own<UIWidget>(); if (w != null) w.alpha = value; UIPanel p = Own<UIPanel>(); if (p != null) p.alpha = value; }
+    }
+    T Own<T>() where T : Component { return gameObject.Existing<T>(); }
+    protected override void Sample(float f) { value = Mathf.Lerp(from, to, f); }
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+    {
+        TweenAlpha t = Begin<TweenAlpha>(go, duration);
+        t.from = t.value;
+        t.to = alpha;
+        return t;
+    }
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from, to;
+    protected override void Sample(float f) { transform.localPosition = Vector3.Lerp(from, to, f); }
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition t = Begin<TweenPosition>(go, duration);
+        t.from = go.transform.localPosition;
+        t.to = pos;
+        return t;
+    }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one, to = Vector3.one;
+    protected override void Sample(float f) { transform.localScale = Vector3.Lerp(from, to, f); }
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        TweenScale t = Begin<TweenScale>(go, duration);
+        t.from = go.transform.localScale;
+        t.to = scale;
+        return t;
+    }
+}
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from, to;
+    protected override void Sample(float f) { transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, f)); }
+}
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white, to = Color.white;
+    protected override void Sample(float f)
+    {
+        UIWidget w = gameObject.Existing<UIWidget>();
+        if (w != null) w.color = Color.Lerp(from, to, f);
+    }
+}
