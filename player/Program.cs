@@ -113,7 +113,7 @@ public static class Program
                 else if (c is UISprite sprite) text += " sprite=" + (sprite.atlas == null ? "" : sprite.atlas.name) + ":" + sprite.spriteName;
                 else if (c is UISlider slider) text += " slider=" + slider.value.ToString("0.##");
             }
-            Console.WriteLine(text);
+            Console.WriteLine(text.Replace("\n", "\\n"));
         }
     }
 }

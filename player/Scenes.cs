@@ -7,8 +7,12 @@ using UnityEngine;
 
 public static class Scenes
 {
+    // The objects this scene's table made: a path's first part is looked up among them.
+    static readonly System.Collections.Generic.List<GameObject> made = new System.Collections.Generic.List<GameObject>();
+
     public static void Build(string scene)
     {
+        made.Clear();
         switch (scene)
         {
             case "Title":
@@ -20,10 +24,39 @@ public static class Scenes
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestVit", typeof(TopTestAction)).tag = "03";
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestLogic", typeof(TopTestAction)).tag = "04";
                 break;
+            case "Register":
+                Add("GameDataManageController", typeof(GameSaveLoadManage));
+                RegistManageController rmc = Add("RegistManageController", typeof(RegistManageController)).GetComponent<RegistManageController>();
+                GameObject form = Add("Panel-Regist/Sprite-RegistBg/Scroll View");
+                rmc.avatarObj = Add("Scroll View/Avatar");
+                Add("Avatar/Sprite-Boy", typeof(RegistAvaSelectAction)).tag = "1";
+                Add("Avatar/Sprite-Girl", typeof(RegistAvaSelectAction)).tag = "2";
+                rmc.accountObj = Input("Scroll View/Account", rmc.SubmitInputAccount);
+                rmc.pwObj = Input("Scroll View/Password", rmc.SubmitInputPass);
+                rmc.nameObj = Input("Scroll View/Name", rmc.SubmitInputName);
+                Button("Scroll View/Button-Confirm", rmc.DispConfirmRegistPopup);
+                break;
             default:
                 Debug.LogError("the scene table has no scene " + scene);
                 break;
         }
+    }
+
+    /// <summary>An NGUI input under PATH/Input, its label at PATH/Input/Label, its submit wired to a method.</summary>
+    static GameObject Input(string path, EventDelegate.Callback submit)
+    {
+        UIInput input = Add(path + "/Input", typeof(UIInput)).GetComponent<UIInput>();
+        input.label = Add(path + "/Input/Label", typeof(UILabel)).GetComponent<UILabel>();
+        EventDelegate.Set(input.onSubmit, submit);
+        return Add(path);
+    }
+
+    /// <summary>A button whose onClick the missing scene wired to a method.</summary>
+    static GameObject Button(string path, EventDelegate.Callback click)
+    {
+        GameObject g = Add(path, typeof(UIButton));
+        EventDelegate.Set(g.GetComponent<UIButton>().onClick, click);
+        return g;
     }
 
     /// <summary>Makes the object at PATH (and the objects above it) and puts the scripts on it.</summary>
@@ -32,8 +65,8 @@ public static class Scenes
         GameObject g = null;
         foreach (string part in path.Split('/'))
         {
-            Transform existing = g == null ? Engine.FindPath(part) : g.transform.Find(part);
-            GameObject next = existing != null ? existing.gameObject : new GameObject(part);
+            GameObject next = g == null ? made.Find(m => m.name == part) : g.transform.Find(part) != null ? g.transform.Find(part).gameObject : null;
+            if (next == null) made.Add(next = new GameObject(part));
             if (g != null && next.transform.parent != g.transform) next.transform.SetParent(g.transform, false);
             g = next;
         }

@@ -1,5 +1,6 @@
-// Runs the player as a user would: a fresh process, a temporary save folder, commands on standard
-// input; gives back what it printed and what it saved.
+// Runs the player as a user would: a fresh process, a temporary save folder, the game server
+// stand-in on a free loopback port, commands on standard input; gives back what it printed, what it
+// saved and the server.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -11,6 +12,16 @@ public sealed class Play : IDisposable
 {
     public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     public string Out, Err;
+    public readonly GameServer Server = new GameServer(FreePort());
+
+    static int FreePort()
+    {
+        var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
 
     public Play Run(params string[] commands)
     {
@@ -19,6 +30,7 @@ public sealed class Play : IDisposable
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
         };
         info.Environment["GAME_SAVE_DIR"] = SaveDir;
+        info.Environment["GAME_SERVER"] = Server.Address;
         using (Process p = Process.Start(info))
         {
             var err = p.StandardError.ReadToEndAsync();
@@ -64,6 +76,7 @@ public sealed class Play : IDisposable
 
     public void Dispose()
     {
+        Server.Dispose();
         if (Directory.Exists(SaveDir)) Directory.Delete(SaveDir, true);
     }
 }

@@ -74,7 +74,13 @@ public class UISlider : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public string value = "";
+    public UILabel label;
+    string text = "";
+    public string value
+    {
+        get { return text; }
+        set { text = value; if (label != null) label.text = value; }
+    }
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public static UIInput current;
 

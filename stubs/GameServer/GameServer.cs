@@ -1,0 +1,102 @@
+// Stand-in for the game's server: a real HTTP server on loopback. It takes the form POSTs the game
+// sends to /app, dispatches on their `type` and answers in the JSON shape each caller parses, from
+// what it keeps (users and what later requests add), seeded from seed.json beside it. Nothing is a
+// fixed answer: what a request changes, later requests see.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+public sealed class GameServer : IDisposable
+{
+    public sealed class User
+    {
+        public int user_id;
+        public string acc, pw, name;
+        public int sex, level = 1, atk;
+    }
+
+    readonly HttpListener listener = new HttpListener();
+    readonly Thread loop;
+    readonly object gate = new object();
+    readonly Dictionary<string, Func<Dictionary<string, string>, object>> handlers;
+
+    public readonly List<User> Users = new List<User>();
+    public string Address { get; }
+
+    public GameServer(int port)
+    {
+        Address = "http://127.0.0.1:" + port;
+        Seed(JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))));
+        handlers = new Dictionary<string, Func<Dictionary<string, string>, object>>
+        {
+            ["1000"] = UserEdit,
+        };
+        listener.Prefixes.Add(Address + "/");
+        listener.Start();
+        loop = new Thread(Serve) { IsBackground = true };
+        loop.Start();
+    }
+
+    void Seed(JsonNode seed)
+    {
+        foreach (JsonNode p in seed["players"].AsArray())
+            Users.Add(new User
+            {
+                user_id = (int)p["user_id"], acc = (string)p["acc"], pw = "", name = (string)p["name"],
+                sex = (int)p["sex"], level = (int)p["level"], atk = (int)p["atk"],
+            });
+    }
+
+    void Serve()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext ctx;
+            try { ctx = listener.GetContext(); }
+            catch (Exception) { return; }
+            string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            Dictionary<string, string> form = body.Split('&', StringSplitOptions.RemoveEmptyEntries)
+                .Select(kv => kv.Split('=', 2))
+                .ToDictionary(kv => WebUtility.UrlDecode(kv[0]), kv => kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "");
+            object answer = null;
+            if (ctx.Request.Url.AbsolutePath == "/app" && form.TryGetValue("type", out string type) && handlers.TryGetValue(type, out var handler))
+                lock (gate) answer = handler(form);
+            if (answer == null) ctx.Response.StatusCode = 404;
+            byte[] bytes = Encoding.UTF8.GetBytes(answer as string ?? JsonSerializer.Serialize(answer, new JsonSerializerOptions { IncludeFields = true }));
+            ctx.Response.ContentType = "application/json; charset=utf-8";
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+    }
+
+    static readonly Regex accountChars = new Regex("^[A-Za-z0-9_]+$");
+    static readonly Regex nameRefused = new Regex("[<>&\"'\\\\\\p{C}]");
+
+    // 1000 (act_type "ins"): a new account. [{status "OK", user_id}] or [{status "NG", err}]:
+    // 1 the account is taken, 2 a character it does not accept, 4 the name is taken.
+    object UserEdit(Dictionary<string, string> f)
+    {
+        if (f.GetValueOrDefault("act_type") != "ins") return null;
+        string acc = f.GetValueOrDefault("acc", ""), pw = f.GetValueOrDefault("pw", ""), name = f.GetValueOrDefault("nm", "");
+        int err = 0;
+        if (!accountChars.IsMatch(acc) || !accountChars.IsMatch(pw) || name.Length == 0 || nameRefused.IsMatch(name)) err = 2;
+        else if (Users.Any(u => u.acc == acc)) err = 1;
+        else if (Users.Any(u => u.name == name)) err = 4;
+        if (err != 0) return new object[] { new Dictionary<string, object> { ["status"] = "NG", ["err"] = err } };
+        var user = new User { user_id = Users.Max(u => u.user_id) + 1, acc = acc, pw = pw, name = name, sex = int.Parse(f.GetValueOrDefault("se", "1")), atk = 80 };
+        Users.Add(user);
+        return new object[] { new Dictionary<string, object> { ["status"] = "OK", ["user_id"] = user.user_id } };
+    }
+
+    public void Dispose()
+    {
+        listener.Close();
+    }
+}
