@@ -12,6 +12,7 @@ public static class Program
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.SceneBuilder = Scenes.Build;
+        Engine.PrefabBuilder = Scenes.BuildPrefab;
         Engine.Safe(() => Engine.LoadScene("Title"));
         Engine.Step();
         string line;

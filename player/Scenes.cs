@@ -36,10 +36,59 @@ public static class Scenes
                 rmc.nameObj = Input("Scroll View/Name", rmc.SubmitInputName);
                 Button("Scroll View/Button-Confirm", rmc.DispConfirmRegistPopup);
                 break;
+            case "Tutorial":
+                Add("GameDataManageController", typeof(GameSaveLoadManage));
+                Add("TutorialBattleManageController", typeof(TutorialBattleManageController));
+                Add("BattleSkillController", typeof(BattleSkillController));
+                Add("Panel-basePanel", typeof(CameraScript2));
+                Add("Panel-basePanel/PuzzleManageController", typeof(PuzzleManageController));
+                Add("Panel-basePanel/ItemStock");
+                Gauges();
+                break;
             default:
                 Debug.LogError("the scene table has no scene " + scene);
                 break;
         }
+    }
+
+    /// <summary>The battle's gauges, whose parts the controllers look for by name.</summary>
+    static void Gauges()
+    {
+        Add("Panel-basePanel/EnemyActionMeter/Sprite-full", typeof(UISprite));
+        Add("Panel-basePanel/CharaScoreMeter/Sprite-CharaScoreFull", typeof(UISprite));
+        Add("CharaScoreMeter/Label-ScorePercent", typeof(UILabel));
+        Add("Panel-basePanel/CharaHpMeter/Sprite-CharaHpFull", typeof(UISprite));
+        Add("CharaHpMeter/Label-CharaHp", typeof(UILabel));
+        Add("Panel-basePanel/EnemyHpMeter/Sprite-HpMeterFull", typeof(UISprite));
+    }
+
+    /// <summary>The scripts that the missing prefabs carried, by Resources path.</summary>
+    public static void BuildPrefab(string path, GameObject prefab)
+    {
+        switch (path)
+        {
+            case "Prefabs/TutorialAnimation":
+                prefab.AddComponent<TutorialAnimation>();
+                break;
+            case "Prefabs/TutorialBattleItem":
+            case "Prefabs/BattleItem":
+                Wire(prefab, prefab.AddComponent<BattleItemController>(), "OnThisClick");
+                break;
+            case "Prefabs/PopupBattle":
+                foreach (string button in new[] { "Button-PopupBtnLeft", "Button-PopupBtnRight" })
+                {
+                    GameObject b = prefab.transform.Find(button).gameObject;
+                    Wire(b, b.AddComponent<BattlePopupAction>(), "OnClickThis");
+                    b.transform.Find("Label").gameObject.AddComponent<UILabel>();
+                }
+                break;
+        }
+    }
+
+    // A button whose onClick the prefab wired to a script's method.
+    static void Wire(GameObject g, MonoBehaviour script, string method)
+    {
+        g.AddComponent<UIButton>().onClick.Add(new EventDelegate(script, method));
     }
 
     /// <summary>An NGUI input under PATH/Input, its label at PATH/Input/Label, its submit wired to a method.</summary>

@@ -1613,7 +1613,7 @@ public class BattleManageController : MonoBehaviour
 	// スキル（最大HPに対してパーセンテージ回復）が使用された時の処理
 	public void WrapperPercentRecoveryLife(uint effect)
 	{
-		int cHp = charaData.GetHp ();
+		int cHp = (int)charaData.GetHp ();
 		// The effect is a percentage of max HP. For example, 500 max HP with effect 20 heals 100.
 		int cEffect = (int)((float)cHp * ((float)effect * 0.01f));
 		// ライフを回復する

@@ -1100,7 +1100,7 @@ public class TutorialBattleManageController : MonoBehaviour
 	{
 		int nowHp = (int)charaData.GetHpNow ();
 		int recovValue = (int)effect;
-		// Flat heal; the sum is not capped at max HP.
+		// Flat heal; SetHpNow caps the sum at max HP.
 		int resultHp = nowHp + recovValue;
 		charaData.SetHpNow (resultHp);
 		GameObject hpLabel = charaHpMeter.transform.FindChild ("Label-CharaHp").GetComponent<UILabel> ().gameObject;

@@ -23,7 +23,11 @@ public sealed class Play : IDisposable
         return port;
     }
 
-    public Play Run(params string[] commands)
+    Process player;
+    System.Threading.Tasks.Task<string> errors;
+
+    /// <summary>Starts the player; Do sends it commands, Stop ends it.</summary>
+    public Play Start()
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
         {
@@ -31,16 +35,46 @@ public sealed class Play : IDisposable
         };
         info.Environment["GAME_SAVE_DIR"] = SaveDir;
         info.Environment["GAME_SERVER"] = Server.Address;
-        using (Process p = Process.Start(info))
-        {
-            var err = p.StandardError.ReadToEndAsync();
-            p.StandardInput.Write(string.Join("\n", commands) + "\n");
-            p.StandardInput.Close();
-            Out = p.StandardOutput.ReadToEnd();
-            Err = err.Result;
-            p.WaitForExit();
-        }
+        player = Process.Start(info);
+        errors = player.StandardError.ReadToEndAsync();
+        Out = "";
         return this;
+    }
+
+    /// <summary>Sends commands and gives back what they printed, echoes included.</summary>
+    public string[] Do(params string[] commands)
+    {
+        const string end = "not found: ~";
+        foreach (string c in commands.Append("show ~")) player.StandardInput.WriteLine(c);
+        var lines = new List<string>();
+        for (string l; (l = player.StandardOutput.ReadLine()) != null && l != end;)
+            if (l != "> show ~") lines.Add(l);
+        Out += string.Join("\n", lines) + "\n";
+        return lines.ToArray();
+    }
+
+    public Play Stop(bool quit = true)
+    {
+        if (quit) player.StandardInput.WriteLine("quit");
+        player.StandardInput.Close();
+        Out += player.StandardOutput.ReadToEnd();
+        Err = errors.Result;
+        player.WaitForExit();
+        player.Dispose();
+        return this;
+    }
+
+    public Play Run(params string[] commands)
+    {
+        Start().Do(commands);
+        return Stop(false);
+    }
+
+    /// <summary>Taps every panel of the puzzle's picture.</summary>
+    public void SolvePuzzle()
+    {
+        foreach (string l in Do("show PuzzleManageController").Where(l => l.EndsWith("_shadow")))
+            Do("click " + l.Split(' ')[0].Split('/').Last());
     }
 
     /// <summary>The lines that a command's output printed (the lines after its echo, up to the next).</summary>

@@ -17,11 +17,15 @@ namespace UnityEngine
         /// <summary>Builds the named scene's objects (the player's scene table).</summary>
         public static Action<string> SceneBuilder;
 
+        /// <summary>Gives a prefab placeholder (Resources path, object) the scripts the missing prefab carried.</summary>
+        public static Action<string, GameObject> PrefabBuilder;
+
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Timer> invokes = new List<Timer>();
         static readonly List<Object> toDestroy = new List<Object>();
+        static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
         static readonly List<Behaviour> awakeLater = new List<Behaviour>();
         static bool building;
         internal static string pendingScene;
@@ -231,11 +235,12 @@ namespace UnityEngine
 
         // ---- destroy and instantiate
 
-        internal static void Destroy(Object obj)
+        internal static void Destroy(Object obj, float delay = 0)
         {
             if (ReferenceEquals(obj, null) || !obj) return;
             if (obj is GameObject g) g.Use();
-            if (!toDestroy.Contains(obj)) toDestroy.Add(obj);
+            if (delay > 0) destroyLater.Add(new KeyValuePair<Object, float>(obj, time + delay));
+            else if (!toDestroy.Contains(obj)) toDestroy.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -288,7 +293,8 @@ namespace UnityEngine
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
                     object v = f.GetValue(c);
-                    if (v != null && map.TryGetValue(v, out object mapped)) f.SetValue(c, mapped);
+                    if (v is List<EventDelegate> list) f.SetValue(c, list.Select(d => d.Copy(map)).ToList());
+                    else if (v != null && map.TryGetValue(v, out object mapped)) f.SetValue(c, mapped);
                 }
             copy.name = src.name + "(Clone)";
             roots.Add(copy.RawTransform);
@@ -384,6 +390,11 @@ namespace UnityEngine
         /// <summary>The end of a frame: deferred destroys, then a requested scene load.</summary>
         public static void EndFrame()
         {
+            foreach (var later in destroyLater.Where(d => time >= d.Value - 0.0001f).ToList())
+            {
+                destroyLater.Remove(later);
+                Destroy(later.Key);
+            }
             while (toDestroy.Count > 0)
             {
                 Object[] now = toDestroy.ToArray();

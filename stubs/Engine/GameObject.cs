@@ -122,6 +122,7 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(string type) { return AddComponent(Engine.TypeNamed(type)); }
 
         public Component AddComponent(Type type)
         {

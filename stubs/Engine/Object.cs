@@ -31,7 +31,7 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj); }
+        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {

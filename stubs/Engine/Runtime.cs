@@ -121,7 +121,9 @@ namespace UnityEngine
             }
             else
             {
-                asset = new GameObject(path.Split('/').Last(), false) { asset = true };
+                GameObject prefab = new GameObject(path.Split('/').Last(), false) { asset = true };
+                Engine.PrefabBuilder?.Invoke(path, prefab);
+                asset = prefab;
                 if (type != null && typeof(Component).IsAssignableFrom(type)) asset = ((GameObject)asset).AddComponent(type);
             }
             loaded[path] = asset;
@@ -136,6 +138,6 @@ namespace UnityEngine
 
     // Blank components that the missing scenes and prefabs carried.
     public class Collider : Component { }
-    public class BoxCollider : Collider { }
+    public class BoxCollider : Collider { public Vector3 size; }
     public class Renderer : Component { }
 }

@@ -10,12 +10,25 @@ public class EventDelegate
 {
     public delegate void Callback();
     readonly Callback callback;
+    readonly MonoBehaviour target;
+    readonly string methodName;
     public bool oneShot;
 
     public EventDelegate(Callback call) { callback = call; }
-    public EventDelegate(MonoBehaviour target, string methodName) { callback = () => target.SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver); }
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
-    public void Execute() { callback?.Invoke(); }
+    public void Execute()
+    {
+        if (callback != null) callback();
+        else if (target) Engine.Invoke(target, methodName, null);
+    }
+
+    // A copy for an Instantiate: a target inside the copied objects becomes its copy.
+    internal EventDelegate Copy(Dictionary<object, object> map)
+    {
+        if (target == null) return new EventDelegate(callback) { oneShot = oneShot };
+        return new EventDelegate(map.TryGetValue(target, out object t) ? (MonoBehaviour)t : target, methodName) { oneShot = oneShot };
+    }
 
     public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); list.Add(new EventDelegate(callback)); }
     public static void Set(List<EventDelegate> list, EventDelegate del) { list.Clear(); list.Add(del); }
@@ -52,7 +65,8 @@ public class UISprite : UIWidget
 {
     public UIAtlas atlas;
     public string spriteName = "";
-    public float fillAmount = 1f;
+    float fill = 1f;
+    public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
 public class UIPanel : MonoBehaviour
