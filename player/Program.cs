@@ -63,6 +63,7 @@ public static class Program
             case "tap":
                 Input.Tap(float.Parse(Arg(1)), float.Parse(Arg(2)));
                 Engine.Step();
+                UICamera.TapEmptyScreen(float.Parse(Arg(1)), float.Parse(Arg(2)));
                 break;
             case "send":
                 object value = null;

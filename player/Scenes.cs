@@ -45,10 +45,67 @@ public static class Scenes
                 Add("Panel-basePanel/ItemStock");
                 Gauges();
                 break;
+            case "Menu":
+                Menu();
+                break;
             default:
                 Debug.LogError("the scene table has no scene " + scene);
                 break;
         }
+    }
+
+    // The menu's shell: the pages under Panel-Menu (all hidden until the shell shows one), the
+    // header and footer, and each page's controller with the references its inspector held.
+    static void Menu()
+    {
+        Add("GameDataManageController", typeof(GameSaveLoadManage));
+        MenuManageController mmc = Add("MenuManageController", typeof(MenuManageController)).GetComponent<MenuManageController>();
+        foreach (string page in new[] { "Status", "Quest", "Shop", "Friend", "Special", "System", "Equip", "Synthesis", "Seal", "Fashion", "ItemUse", "ItemSet" })
+            Add("Panel-Menu/" + page).SetActive(false);
+        MenuHeader header = Add("Panel-Menu/CommonParts/Sprite-Header", typeof(MenuHeader)).GetComponent<MenuHeader>();
+        header.remainLabel = Add("Sprite-Header/Label-RemainTime", typeof(UILabel)).GetComponent<UILabel>();
+        Refs(Add("CommonParts/Sprite-Footer", typeof(MenuFooter)).GetComponent<MenuFooter>());
+        Add("Camera", typeof(Camera), typeof(NGUIFallThroughCatcher));
+
+        StatusManageController smc = Page("Status", typeof(StatusManageController)) as StatusManageController;
+        smc.paramObject = Add("Status/Sprite-Param");
+        smc.skillDetail = Add("Status/Sprite-Skill");
+        string[] buttons = { "Equip", "Synthesis", "Seal", "Fashion", "ItemUse", "ItemSet" };
+        for (int i = 0; i < buttons.Length; i++)
+            Add("Status/Button-" + buttons[i], typeof(StatusBtnAction)).tag = "status" + (11 + i);
+        mmc.smc = smc.gameObject;
+        mmc.ecmc = Page("Equip", typeof(EquipChgManageController)).gameObject;
+        mmc.snmc = Page("Synthesis", typeof(SynthesisManageController)).gameObject;
+        mmc.slmc = Page("Seal", typeof(SealSetManageController)).gameObject;
+        mmc.fsmc = Page("Fashion", typeof(FashionSetManageController)).gameObject;
+        mmc.iumc = Page("ItemUse", typeof(ItemUseManageController)).gameObject;
+        mmc.ismc = Page("ItemSet", typeof(ItemSetManageController)).gameObject;
+
+        SystemManageController symc = Page("System", typeof(SystemManageController)) as SystemManageController;
+        Button("System/Button-back", symc.BackSystemPage);
+        mmc.symc = symc.gameObject;
+    }
+
+    // A page's controller, on an object of its name under the page.
+    static MonoBehaviour Page(string page, Type controller)
+    {
+        return Refs((MonoBehaviour)Add("Panel-Menu/" + page + "/" + controller.Name, controller).GetComponent(controller));
+    }
+
+    // The references to the shared objects that the inspector held, by the fields' names.
+    static MonoBehaviour Refs(MonoBehaviour script)
+    {
+        var shared = new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["mmc"] = "MenuManageController", ["cimc"] = "CharacterInventryManageController", ["cds"] = "CharacterDataSetting",
+            ["adl"] = "AllDataList", ["gdmc"] = "GameDataManageController",
+        };
+        foreach (var field in shared)
+        {
+            System.Reflection.FieldInfo f = script.GetType().GetField(field.Key);
+            if (f != null && f.FieldType == typeof(GameObject)) f.SetValue(script, GameObject.Find(field.Value).gameObject);
+        }
+        return script;
     }
 
     /// <summary>The battle's gauges, whose parts the controllers look for by name.</summary>
@@ -73,6 +130,22 @@ public static class Scenes
             case "Prefabs/TutorialBattleItem":
             case "Prefabs/BattleItem":
                 Wire(prefab, prefab.AddComponent<BattleItemController>(), "OnThisClick");
+                break;
+            case "Prefabs/SystemTop":
+                foreach (string button in new[] { "Button-Howto", "Button-Credit", "Button-Option" })
+                    prefab.transform.Find(button).gameObject.AddComponent<SystemTopPageAction>();
+                break;
+            case "Prefabs/SystemOption":
+                prefab.transform.Find("Sprite-Bgm/Button-OnOff").gameObject.AddComponent<SystemOptionSoundOnOff>();
+                prefab.transform.Find("Sprite-Sound/Button-OnOff").gameObject.AddComponent<SystemOptionSoundOnOff>();
+                break;
+            case "Prefabs/SystemHelp":
+                for (int id = 1; id <= 5; id++)
+                {
+                    GameObject help = prefab.transform.Find("Scroll View/Grid/Button-Help" + id).gameObject;
+                    help.AddComponent<SystemHelpAction>();
+                    help.tag = id.ToString();
+                }
                 break;
             case "Prefabs/PopupBattle":
                 foreach (string button in new[] { "Button-PopupBtnLeft", "Button-PopupBtnRight" })

@@ -70,6 +70,33 @@ public sealed class Play : IDisposable
         return Stop(false);
     }
 
+    public static readonly string[] Register =
+    {
+        "click Sprite-TitleScreen", "wait 3.2", "click Sprite-Girl", "type Account/Input tester1", "type Password/Input secret99",
+        "type Name/Input Hero", "click Button-Confirm", "click PopupRegistConf/Button-Ok", "wait 0.5", "click PopupRegistComplete/Button-Ok",
+    };
+
+    /// <summary>Registers a new player (tester1), marks the tutorial done and saves: the next start goes to Menu.</summary>
+    public GameServer.User Registered()
+    {
+        Run(Register.Concat(new[] { "wait 0.1", "send CharacterDataStatus SetTutorial 99", "send GameDataManageController SaveCharacterDataStatus" }).ToArray());
+        return Server.Users.Single(u => u.acc == "tester1");
+    }
+
+    /// <summary>Starts the player of a registered save and goes from the title to Menu.</summary>
+    public Play Menu()
+    {
+        Start().Do("click Sprite-TitleScreen", "wait 3");
+        return this;
+    }
+
+    /// <summary>The text of the first label under PATH.</summary>
+    public string Label(string path)
+    {
+        string line = Do("show " + path).FirstOrDefault(l => l.Contains(" label=\""));
+        return line == null ? null : line.Substring(line.IndexOf(" label=\"") + 8).TrimEnd('"');
+    }
+
     /// <summary>Taps every panel of the puzzle's picture.</summary>
     public void SolvePuzzle()
     {

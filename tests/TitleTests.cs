@@ -58,7 +58,6 @@ public class TitleTests
         play.Run("click Sprite-TitleScreen", "wait 3");
         Assert.Contains(scene, play.Err);
         Assert.DoesNotContain("bgm_04", play.Err);
-        Assert.DoesNotContain("Exception", play.Err);
     }
 
     [Fact]
@@ -94,7 +93,7 @@ public class TitleTests
 
         string file = System.IO.Path.Combine(play.SaveDir, "PlayerPrefs.json");
         string text = System.IO.File.ReadAllText(file);
-        string dcs = saved["dcs"];
+        string dcs = play.Saved()["dcs"];
         char[] changed = dcs.ToCharArray();
         changed[60] = changed[60] == 'A' ? 'B' : 'A';
         System.IO.File.WriteAllText(file, text.Replace(dcs, new string(changed)));

@@ -5,12 +5,7 @@ using Xunit;
 
 public class TutorialTests
 {
-    static readonly string[] Register =
-    {
-        "click Sprite-TitleScreen", "wait 3.2", "click Sprite-Girl", "type Account/Input tester1", "type Password/Input secret99",
-        "type Name/Input Hero", "click Button-Confirm", "click PopupRegistConf/Button-Ok", "wait 0.5", "click PopupRegistComplete/Button-Ok",
-        "wait 2", "wait 1.1",
-    };
+    static readonly string[] Register = Play.Register.Concat(new[] { "wait 2", "wait 1.1" }).ToArray();
     static readonly string[] Messages = { "tap 1 1", "wait 0.1", "tap 1 1", "wait 0.5" };
 
     // The first message of a lesson, from the master data.

@@ -66,6 +66,7 @@ namespace UnityEngine
 
         public override string name { get { return base.name; } set { Use(); base.name = value; } }
         public Transform transform { get { Use(); return trans; } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
         public GameObject gameObject { get { return Use(); } }
         internal Transform RawTransform { get { return trans; } }
 

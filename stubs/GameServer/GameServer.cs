@@ -20,6 +20,11 @@ public sealed class GameServer : IDisposable
         public int user_id;
         public string acc, pw, name;
         public int sex, level = 1, atk;
+        public readonly List<int> notices = new List<int>();
+        public bool freeGachaUsed, newsRead;
+        public DateTime miniGameDay;
+        // Rewards the server holds for the user (kind 1-7 and value), each handed out once.
+        public readonly Queue<int[]> operations = new Queue<int[]>();
     }
 
     readonly HttpListener listener = new HttpListener();
@@ -37,12 +42,17 @@ public sealed class GameServer : IDisposable
         handlers = new Dictionary<string, Func<Dictionary<string, string>, object>>
         {
             ["1000"] = UserEdit,
+            ["1020"] = Notices,
+            ["1030"] = UserOperation,
+            ["4"] = f => List(new Dictionary<string, object> { ["status"] = "OK", ["now"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }),
         };
         listener.Prefixes.Add(Address + "/");
         listener.Start();
         loop = new Thread(Serve) { IsBackground = true };
         loop.Start();
     }
+
+    public readonly List<JsonNode> News = new List<JsonNode>();
 
     void Seed(JsonNode seed)
     {
@@ -52,6 +62,9 @@ public sealed class GameServer : IDisposable
                 user_id = (int)p["user_id"], acc = (string)p["acc"], pw = "", name = (string)p["name"],
                 sex = (int)p["sex"], level = (int)p["level"], atk = (int)p["atk"],
             });
+        foreach (JsonNode n in seed["news"].AsArray()) News.Add(n);
+        foreach (JsonNode o in seed["operations"].AsArray())
+            UserById((int)o["user_id"]).operations.Enqueue(new[] { (int)o["type"], (int)o["set_value"] });
     }
 
     void Serve()
@@ -93,6 +106,49 @@ public sealed class GameServer : IDisposable
         var user = new User { user_id = Users.Max(u => u.user_id) + 1, acc = acc, pw = pw, name = name, sex = int.Parse(f.GetValueOrDefault("se", "1")), atk = 80 };
         Users.Add(user);
         return new object[] { new Dictionary<string, object> { ["status"] = "OK", ["user_id"] = user.user_id } };
+    }
+
+    static object[] List(params Dictionary<string, object>[] entries) { return entries; }
+
+    /// <summary>The user with that id; an id the server has not seen yet gets an empty record.</summary>
+    public User UserById(int id)
+    {
+        User user = Users.FirstOrDefault(u => u.user_id == id);
+        if (user == null) Users.Add(user = new User { user_id = id, acc = "", pw = "", name = "" });
+        return user;
+    }
+
+    User Caller(Dictionary<string, string> f) { return UserById(int.Parse(f.GetValueOrDefault("user_id", "0"))); }
+
+    // 1020: the user's notice ids, one entry each, the first with the status and the flags gacha
+    // (the free casual draw is used), news (news not read yet) and mini_game (the logic puzzle was
+    // played today). Without notices the status is NONE.
+    object Notices(Dictionary<string, string> f)
+    {
+        User user = Caller(f);
+        var first = new Dictionary<string, object>
+        {
+            ["status"] = user.notices.Count > 0 ? "OK" : "NONE",
+            ["gacha"] = user.freeGachaUsed,
+            ["news"] = News.Count > 0 && !user.newsRead,
+            ["mini_game"] = user.miniGameDay == DateTime.Today,
+        };
+        var entries = new List<Dictionary<string, object>> { first };
+        for (int i = 0; i < user.notices.Count; i++)
+        {
+            if (i > 0) entries.Add(new Dictionary<string, object>());
+            entries[i]["notice_id"] = user.notices[i];
+        }
+        return entries;
+    }
+
+    // 1030: a reward the server holds for the user (type 1-7, set_value), once; NG when none.
+    object UserOperation(Dictionary<string, string> f)
+    {
+        User user = Caller(f);
+        if (user.operations.Count == 0) return List(new Dictionary<string, object> { ["status"] = "NG" });
+        int[] op = user.operations.Dequeue();
+        return List(new Dictionary<string, object> { ["status"] = "OK", ["type"] = op[0], ["set_value"] = op[1] });
     }
 
     public void Dispose()

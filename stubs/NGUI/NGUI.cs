@@ -84,6 +84,9 @@ public class UIButton : MonoBehaviour
 public class UISlider : MonoBehaviour
 {
     public float value;
+
+    /// <summary>The user drags the thumb to a percentage of the bar (the player's send).</summary>
+    public void DragToPercent(int percent) { value = Mathf.Clamp01(percent / 100f); }
 }
 
 public class UIInput : MonoBehaviour
@@ -244,5 +247,28 @@ public class TweenColor : UITweener
     {
         UIWidget w = gameObject.Existing<UIWidget>();
         if (w != null) w.color = Color.Lerp(from, to, f);
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    public class MouseOrTouch
+    {
+        public Vector2 pos;
+        public GameObject current;
+    }
+
+    /// <summary>The object that gets the events of a touch that hits no widget.</summary>
+    public static GameObject fallThrough;
+    public static MouseOrTouch currentTouch;
+
+    /// <summary>A tap on empty screen: OnPress(true), then OnPress(false), to the fall-through object.</summary>
+    public static void TapEmptyScreen(float x, float y)
+    {
+        if (fallThrough == null) return;
+        currentTouch = new MouseOrTouch { pos = new Vector2(x, y), current = fallThrough };
+        fallThrough.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        if (fallThrough != null) fallThrough.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        currentTouch = null;
     }
 }
