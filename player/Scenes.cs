@@ -5,7 +5,7 @@
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     // The objects this scene's table made: a path's first part is looked up among them.
     static readonly System.Collections.Generic.List<GameObject> made = new System.Collections.Generic.List<GameObject>();
@@ -48,6 +48,15 @@ public static class Scenes
             case "Menu":
                 Menu();
                 break;
+            case "battle":
+                Battle();
+                break;
+            case "LogicPuzzle":
+                LogicPuzzle();
+                break;
+            case "Replay":
+                Replay();
+                break;
             default:
                 Debug.LogError("the scene table has no scene " + scene);
                 break;
@@ -84,7 +93,26 @@ public static class Scenes
         SystemManageController symc = Page("System", typeof(SystemManageController)) as SystemManageController;
         Button("System/Button-back", symc.BackSystemPage);
         mmc.symc = symc.gameObject;
+        QuestPage(mmc);
+        ShopPage(mmc);
+        FriendPage(mmc);
+        SpecialPage(mmc);
     }
+
+    // The scenes and menu pages that the later parts of the game add, each in its own file.
+    static partial void Battle();
+    static partial void LogicPuzzle();
+    static partial void Replay();
+    static partial void QuestPage(MenuManageController mmc);
+    static partial void ShopPage(MenuManageController mmc);
+    static partial void FriendPage(MenuManageController mmc);
+    static partial void SpecialPage(MenuManageController mmc);
+    static partial void QuestPrefab(string path, GameObject prefab);
+    static partial void BattlePrefab(string path, GameObject prefab);
+    static partial void StatusPagesPrefab(string path, GameObject prefab);
+    static partial void ShopPrefab(string path, GameObject prefab);
+    static partial void FriendPrefab(string path, GameObject prefab);
+    static partial void SpecialPrefab(string path, GameObject prefab);
 
     // A page's controller, on an object of its name under the page.
     static MonoBehaviour Page(string page, Type controller)
@@ -122,6 +150,12 @@ public static class Scenes
     /// <summary>The scripts that the missing prefabs carried, by Resources path.</summary>
     public static void BuildPrefab(string path, GameObject prefab)
     {
+        QuestPrefab(path, prefab);
+        BattlePrefab(path, prefab);
+        StatusPagesPrefab(path, prefab);
+        ShopPrefab(path, prefab);
+        FriendPrefab(path, prefab);
+        SpecialPrefab(path, prefab);
         switch (path)
         {
             case "Prefabs/TutorialAnimation":

@@ -13,9 +13,9 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading;
 
-public sealed class GameServer : IDisposable
+public sealed partial class GameServer : IDisposable
 {
-    public sealed class User
+    public sealed partial class User
     {
         public int user_id;
         public string acc, pw, name;
@@ -33,12 +33,22 @@ public sealed class GameServer : IDisposable
     readonly Dictionary<string, Func<Dictionary<string, string>, object>> handlers;
 
     public readonly List<User> Users = new List<User>();
+    readonly JsonNode seed;
+
+    // The requests that the later parts of the game add, each in its own file: they add their
+    // handlers (and read their part of the seed data).
+    partial void QuestHandlers();
+    partial void BattleHandlers();
+    partial void ShopHandlers();
+    partial void FriendHandlers();
+    partial void SpecialHandlers();
     public string Address { get; }
 
     public GameServer(int port)
     {
         Address = "http://127.0.0.1:" + port;
-        Seed(JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))));
+        seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+        Seed(seed);
         handlers = new Dictionary<string, Func<Dictionary<string, string>, object>>
         {
             ["1000"] = UserEdit,
@@ -46,6 +56,11 @@ public sealed class GameServer : IDisposable
             ["1030"] = UserOperation,
             ["4"] = f => List(new Dictionary<string, object> { ["status"] = "OK", ["now"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }),
         };
+        QuestHandlers();
+        BattleHandlers();
+        ShopHandlers();
+        FriendHandlers();
+        SpecialHandlers();
         listener.Prefixes.Add(Address + "/");
         listener.Start();
         loop = new Thread(Serve) { IsBackground = true };
