@@ -93,6 +93,7 @@ public static partial class Scenes
         SystemManageController symc = Page("System", typeof(SystemManageController)) as SystemManageController;
         Button("System/Button-back", symc.BackSystemPage);
         mmc.symc = symc.gameObject;
+        StatusPages(mmc);
         QuestPage(mmc);
         ShopPage(mmc);
         FriendPage(mmc);
@@ -103,6 +104,7 @@ public static partial class Scenes
     static partial void Battle();
     static partial void LogicPuzzle();
     static partial void Replay();
+    static partial void StatusPages(MenuManageController mmc);
     static partial void QuestPage(MenuManageController mmc);
     static partial void ShopPage(MenuManageController mmc);
     static partial void FriendPage(MenuManageController mmc);

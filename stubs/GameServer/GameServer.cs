@@ -20,6 +20,15 @@ public sealed partial class GameServer : IDisposable
         public int user_id;
         public string acc, pw, name;
         public int sex, level = 1, atk;
+        // The character as 1303 last stored it: weapon and avatar ids.
+        public int wep = 1, head, face, accessary = 4001, top, btm;
+        public DateTime lastLogin = DateTime.Now;
+        // Friends' ids, and the ids of the players whose friend requests wait for this user.
+        public readonly List<int> friends = new List<int>();
+        public readonly List<int> requests = new List<int>();
+        // How often friends called this user as support, and when last (a called player rests).
+        public int call_count;
+        public DateTime calledAt = DateTime.MinValue;
         public readonly List<int> notices = new List<int>();
         public bool freeGachaUsed, newsRead;
         public DateTime miniGameDay;
@@ -76,6 +85,7 @@ public sealed partial class GameServer : IDisposable
             {
                 user_id = (int)p["user_id"], acc = (string)p["acc"], pw = "", name = (string)p["name"],
                 sex = (int)p["sex"], level = (int)p["level"], atk = (int)p["atk"],
+                wep = (int)p["wep"], head = (int)p["head"], face = (int)p["face"], top = (int)p["top"], btm = (int)p["btm"],
             });
         foreach (JsonNode n in seed["news"].AsArray()) News.Add(n);
         foreach (JsonNode o in seed["operations"].AsArray())
@@ -118,12 +128,29 @@ public sealed partial class GameServer : IDisposable
         else if (Users.Any(u => u.acc == acc)) err = 1;
         else if (Users.Any(u => u.name == name)) err = 4;
         if (err != 0) return new object[] { new Dictionary<string, object> { ["status"] = "NG", ["err"] = err } };
-        var user = new User { user_id = Users.Max(u => u.user_id) + 1, acc = acc, pw = pw, name = name, sex = int.Parse(f.GetValueOrDefault("se", "1")), atk = 80 };
+        int sex = int.Parse(f.GetValueOrDefault("se", "1"));
+        var user = new User { user_id = Users.Max(u => u.user_id) + 1, acc = acc, pw = pw, name = name, sex = sex, atk = 80, head = 1000 + sex, face = sex, top = 2000 + sex, btm = 3000 + sex };
         Users.Add(user);
         return new object[] { new Dictionary<string, object> { ["status"] = "OK", ["user_id"] = user.user_id } };
     }
 
     static object[] List(params Dictionary<string, object>[] entries) { return entries; }
+
+    // A called support rests this long before another call.
+    static readonly TimeSpan rest = TimeSpan.FromMinutes(30);
+
+    /// <summary>A player as the friend and support lists show one: name, atk, level, avatar ids, rest and login texts.</summary>
+    static Dictionary<string, object> Card(User u)
+    {
+        TimeSpan left = u.calledAt + rest - DateTime.Now;
+        return new Dictionary<string, object>
+        {
+            ["name"] = u.name, ["atk"] = u.atk, ["level"] = u.level, ["call_count"] = u.call_count,
+            ["head_id"] = u.head, ["face_id"] = u.face, ["accessary_id"] = u.accessary, ["top_id"] = u.top, ["bottom_id"] = u.btm, ["weapon_id"] = u.wep,
+            ["u_time"] = left > TimeSpan.Zero ? left.ToString(@"mm\:ss") : "",
+            ["login_text"] = u.lastLogin.ToString("yyyy/MM/dd HH:mm"),
+        };
+    }
 
     /// <summary>The user with that id; an id the server has not seen yet gets an empty record.</summary>
     public User UserById(int id)
@@ -133,7 +160,13 @@ public sealed partial class GameServer : IDisposable
         return user;
     }
 
-    User Caller(Dictionary<string, string> f) { return UserById(int.Parse(f.GetValueOrDefault("user_id", "0"))); }
+    /// <summary>The user who sent the request; a request is a sign of life (the login time).</summary>
+    User Caller(Dictionary<string, string> f)
+    {
+        User user = UserById(int.Parse(f.GetValueOrDefault("user_id", "0")));
+        user.lastLogin = DateTime.Now;
+        return user;
+    }
 
     // 1020: the user's notice ids, one entry each, the first with the status and the flags gacha
     // (the free casual draw is used), news (news not read yet) and mini_game (the logic puzzle was
