@@ -184,6 +184,7 @@ public static partial class Scenes
                 }
                 break;
             case "Prefabs/PopupBattle":
+                prefab.tag = "pu_1";
                 foreach (string button in new[] { "Button-PopupBtnLeft", "Button-PopupBtnRight" })
                 {
                     GameObject b = prefab.transform.Find(button).gameObject;

@@ -1140,11 +1140,11 @@ public class LoadXmlData : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns the last index rather than the count. 5 stages give 4, and an empty list gives -1.
+	/// Returns the number of stages.
 	/// </summary>
 	public int GetStageInfoCount()
 	{
-		return this.stages.Count - 1;
+		return this.stages.Count;
 	}
 	
 	/// <summary>
