@@ -115,9 +115,9 @@ public class FriendManageController : MonoBehaviour {
         {
             Destroy(rootObj.transform.FindChild("FriendTopObj").gameObject);
         }
-        if (null != rootObj.transform.FindChild("FriendRequestList"))
+        if (null != rootObj.transform.FindChild("FriendReqList"))
         {
-            Destroy(rootObj.transform.FindChild("FriendRequestList").gameObject);
+            Destroy(rootObj.transform.FindChild("FriendReqList").gameObject);
         }
         rootObj.transform.FindChild("Sprite-TitleFriend").gameObject.GetComponent<UISprite>().spriteName = "title_friend_request";
 
@@ -455,13 +455,10 @@ public class FriendManageController : MonoBehaviour {
             GameObject friCIObj = friListObj.transform.FindChild("TrimView").transform.FindChild("FriendCharaIcon").gameObject;
             GameObject atlasObj01 = Resources.Load("Atlas/" + headName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().atlas = atlasObj01.GetComponent<UIAtlas>();
-            // D4 pads only numbers. face_id and weapon_id are parsed to int first, so 12 becomes
-            // "0012". The other ids are passed as strings, which the format leaves unchanged, so
-            // "12" stays "12".
-            friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["head_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["head_id"].ToString()));
             GameObject atlasObj02 = Resources.Load("Atlas/" + accName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().atlas = atlasObj02.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["accessary_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["accessary_id"].ToString()));
 
             GameObject atlasObj03 = Resources.Load("Atlas/" + faceName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Face").gameObject.GetComponent<UISprite>().atlas = atlasObj03.GetComponent<UIAtlas>();
@@ -469,10 +466,10 @@ public class FriendManageController : MonoBehaviour {
 
             GameObject atlasObj04 = Resources.Load("Atlas/" + topName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().atlas = atlasObj04.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["top_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["top_id"].ToString()));
             GameObject atlasObj05 = Resources.Load("Atlas/" + botName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().atlas = atlasObj05.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["bottom_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["bottom_id"].ToString()));
             GameObject atlasObj06 = Resources.Load("Atlas/" + wepName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Weapon").gameObject.GetComponent<UISprite>().atlas = atlasObj06.GetComponent<UIAtlas>();
             friCIObj.transform.FindChild("Sprite-Weapon").gameObject.GetComponent<UISprite>().spriteName = "weapon_" + string.Format("{0:D4}", int.Parse(dic["weapon_id"].ToString()));
@@ -554,10 +551,10 @@ public class FriendManageController : MonoBehaviour {
             GameObject friCIObj = friListObj.transform.FindChild("TrimView").transform.FindChild("FriendCharaIcon").gameObject;
             GameObject atlasObj01 = Resources.Load("Atlas/" + headName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().atlas = atlasObj01.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["head_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["head_id"].ToString()));
             GameObject atlasObj02 = Resources.Load("Atlas/" + accName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().atlas = atlasObj02.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["accessary_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["accessary_id"].ToString()));
 
             GameObject atlasObj03 = Resources.Load("Atlas/" + faceName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Face").gameObject.GetComponent<UISprite>().atlas = atlasObj03.GetComponent<UIAtlas>();
@@ -565,10 +562,10 @@ public class FriendManageController : MonoBehaviour {
 
             GameObject atlasObj04 = Resources.Load("Atlas/" + topName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().atlas = atlasObj04.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["top_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["top_id"].ToString()));
             GameObject atlasObj05 = Resources.Load("Atlas/" + botName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().atlas = atlasObj05.GetComponent<UIAtlas>();
-            friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", dic["bottom_id"].ToString());
+            friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().spriteName = "fashion_" + string.Format("{0:D4}", int.Parse(dic["bottom_id"].ToString()));
             GameObject atlasObj06 = Resources.Load("Atlas/" + wepName, typeof(GameObject)) as GameObject;
             friCIObj.transform.FindChild("Sprite-Weapon").gameObject.GetComponent<UISprite>().atlas = atlasObj06.GetComponent<UIAtlas>();
             friCIObj.transform.FindChild("Sprite-Weapon").gameObject.GetComponent<UISprite>().spriteName = "weapon_" + string.Format("{0:D4}", int.Parse(dic["weapon_id"].ToString()));
