@@ -120,3 +120,44 @@ public class BattleTests
         Assert.Contains("play bgm_01", play.Err);
     }
 }
+
+public class BattleSkillItemTests
+{
+    // The character's setting in the save (plain JSON): the skill and the two item slots.
+    static void Equip(Play play, int skill, int item, int count)
+    {
+        var prefs = play.Saved();
+        prefs["dcset"] = prefs["dcset"].Replace("\"set_skill\":0", "\"set_skill\":" + skill)
+            .Replace("\"set_item_id_0\":0", "\"set_item_id_0\":" + item).Replace("\"set_item_count_0\":0", "\"set_item_count_0\":" + count);
+        System.IO.File.WriteAllText(System.IO.Path.Combine(play.SaveDir, "PlayerPrefs.json"), System.Text.Json.JsonSerializer.Serialize(prefs));
+    }
+
+    [Fact]
+    public void AChargedSkillAndASlotItemHealAndTheSlotAndStockGoDown()
+    {
+        using var play = new Play();
+        play.Registered();
+        Equip(play, 1, 22, 1);
+        play.Menu();
+        play.IntoBattle();
+        // The Status page refilled the slot from the stock, up to the slot maximum.
+        Assert.Equal("02", play.Label("BattleItem1/Label-ItemStock"));
+        play.Do("wait 12");
+        int hurt = int.Parse(play.Label("Label-CharaHp"));
+        Assert.True(hurt < 146);
+        play.Do("click BattleItem1", "wait 1");
+        Assert.Equal("146", play.Label("Label-CharaHp"));
+        Assert.Equal("01", play.Label("BattleItem1/Label-ItemStock"));
+        for (int i = 0; i < 3; i++) { play.SolvePuzzle(); play.Do("wait 2.5"); }
+        play.Do("wait 12");
+        hurt = int.Parse(play.Label("Label-CharaHp"));
+        play.Do("click Button-SkillBtn", "wait 0.1");
+        Assert.Equal("SKILL", play.Label("PopupBattle/Label-Title"));
+        play.Do("click PopupBattle/Button-PopupBtnLeft3", "wait 1");
+        Assert.Equal(System.Math.Min(146, hurt + 60).ToString(), play.Label("Label-CharaHp"));
+        play.Do("click Button-Pause", "wait 0.2", "click PopupBattle/Button-PopupBtnLeft", "wait 0.2", "click PopupBattle/Button-PopupBtnLeft2", "wait 3");
+        play.Stop();
+        Assert.Contains("useSkill name:First Aid skill_id:1", play.Err);
+        Assert.Contains("\"itemId\":\"22\",\"itemCount\":\"4\"", play.Saved()["invItem"]);
+    }
+}
