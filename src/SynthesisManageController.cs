@@ -1378,10 +1378,8 @@ public class SynthesisManageController : MonoBehaviour
 			}
 			else
 			{
-				// The decrement happens before the zero test, so a gain of N produces N-1
-				// experience steps. For example, a getExp of 1 ends immediately with no progress.
-				// CoroutineLevelupAnimation counts the same way.
-				getExp--;
+				// The zero test comes before the decrement, so a gain of N gives N experience
+				// steps, as PreLevelUp committed. CoroutineLevelupAnimation counts the same way.
 				if ( 0 >= getExp )
 				{
 					// Passing 0 as the unique id is harmless here because, with evolFlg false,
@@ -1389,6 +1387,7 @@ public class SynthesisManageController : MonoBehaviour
 					this.CreateResultPopup( evolFlg, 0 );
 					break;
 				}
+				getExp--;
 				
 				beforeExp++;
 				
@@ -1772,9 +1771,6 @@ public class SynthesisManageController : MonoBehaviour
 			}
 			else
 			{
-				/* 残り経験値を減らす */
-				getExp--;
-				
 				/* 最後の演出 */
 				if ( 0 >= getExp )
 				{
@@ -1788,6 +1784,8 @@ public class SynthesisManageController : MonoBehaviour
 					
 					break;
 				}
+				/* 残り経験値を減らす */
+				getExp--;
 				childObj.transform.FindChild( "Label-GetExp" ).gameObject.GetComponent<UILabel>().text= getExp.ToString();
 				
 				/* 必要経験値を増加させてオーバーしていたらレベルアップ */
