@@ -18,6 +18,7 @@ public static partial class Scenes
             case "Title":
                 Add("GameDataManageController", typeof(GameSaveLoadManage));
                 Add("TopManageController", typeof(TopManageController));
+                Add("CharacterDataCommon", typeof(DataCharacterCommon));
                 Add("Panel-Title/Sprite-TitleScreen", typeof(TopScreenAction));
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestClover", typeof(TopTestAction)).tag = "01";
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestCoin", typeof(TopTestAction)).tag = "02";

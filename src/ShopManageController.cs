@@ -288,7 +288,7 @@ public class ShopManageController : MonoBehaviour {
 
 		if(1 == gachaKind){
 
-			if(true == dccom.GetGachaFlg()){
+			if(true == dccom.GetGachaFlg() || 1 != gachaSelectCount){
 				haveHaveCost = charaStatus.GetCoin();
 				needCost = (uint)(3000 * gachaSelectCount);
 
@@ -604,6 +604,7 @@ public class ShopManageController : MonoBehaviour {
 		Destroy(rootObj.transform.FindChild("Sprite-blockLayer").gameObject);
 		menuObj.transform.FindChild("Sprite-Footer").gameObject.SetActive(true);
 		menuObj.transform.FindChild("Sprite-Header").gameObject.SetActive(true);
+		menuObj.transform.FindChild("Sprite-Header").gameObject.GetComponent<MenuHeader>().RestartCoroutineDispVitRecovTime();
 	}
 
 	public void ReceiveSelectCloverBar(int seriNo)

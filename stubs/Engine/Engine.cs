@@ -412,11 +412,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends a message to every script of every object (the phone leaving, OnApplicationPause).</summary>
+        /// <summary>Sends a message to every script of every object in the scenes, prefabs' aside (the phone leaving, OnApplicationPause).</summary>
         public static void Broadcast(string method, object arg)
         {
             foreach (Behaviour b in behaviours.ToList())
-                if (!b.destroyed && b is MonoBehaviour) Call(b, method, arg, true);
+                if (!b.destroyed && b.awoken && b is MonoBehaviour) Call(b, method, arg, true);
         }
     }
 }
