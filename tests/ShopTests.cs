@@ -56,7 +56,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void ACloverTenDrawCostsCloversAndTurnsAFashionAlreadyOwnedIntoFragments()
+    public void CloverDrawsCostCloversAndTurnAFashionAlreadyOwnedIntoAFragment()
     {
         using var play = new Play();
         play.Registered();
@@ -65,13 +65,15 @@ public class ShopTests
         Assert.Equal("16", play.Label("PopupCloverGacha/Label-PossibleCount"));
         play.Do("click Button-PullTen", "wait 1.1", "wait 7");
         string[] chests = play.Do("show ShopGachaIconList");
-        Assert.Contains(chests, l => l.EndsWith("sprite=ItemsAtlas:item_icon_0035"));
+        Assert.Equal(6, chests.Count(l => l.EndsWith("sprite=ItemsAtlas:item_icon_0035")));
         Assert.Contains("Panel-Menu/Shop/ShopGachaGetScreen/ShopGachaIconList/PopupDuplicate", chests);
+        play.Do("click GachaExitBtn", "click Button-GachaBar_01", "click Button-PullOnce", "wait 1.1", "wait 1.6");
+        Assert.Contains("Panel-Menu/Shop/ShopGachaGetScreen/PopupGacha/PopupDuplicate", play.Do("show PopupGacha"));
         play.Do("click GachaExitBtn");
-        Assert.Equal("002000", play.Label("Label-Clover"));
+        Assert.Equal("001700", play.Label("Label-Clover"));
         Assert.True(Shows(play, "CloverGachaList"));
         play.Stop();
-        Assert.Contains("\"itemId\":\"35\",\"itemCount\":\"6\"", play.Saved()["invItem"]);
+        Assert.Contains("\"itemId\":\"35\",\"itemCount\":\"7\"", play.Saved()["invItem"]);
     }
 
     [Fact]

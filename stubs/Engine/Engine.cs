@@ -295,6 +295,7 @@ namespace UnityEngine
                     object v = f.GetValue(c);
                     if (v is List<EventDelegate> list) f.SetValue(c, list.Select(d => d.Copy(map)).ToList());
                     else if (v != null && map.TryGetValue(v, out object mapped)) f.SetValue(c, mapped);
+                    else if (c is MonoBehaviour && (v is IList || v is IDictionary)) f.SetValue(c, CopyCollection(v, map));
                 }
             copy.name = src.name + "(Clone)";
             roots.Add(copy.RawTransform);
@@ -303,6 +304,28 @@ namespace UnityEngine
                     if (t.go.activeInHierarchy)
                         foreach (Behaviour b in t.go.components.OfType<Behaviour>().ToList()) Wake(b);
             return copy;
+        }
+
+        // A script's list, array or dictionary: the copy gets its own, as the engine's serialization
+        // gives it (objects inside the copied tree become their copies).
+        static object CopyCollection(object v, Dictionary<object, object> map)
+        {
+            object Map(object o) { return o != null && map.TryGetValue(o, out object m) ? m : o; }
+            if (v is Array array)
+            {
+                Array copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Map(copy.GetValue(i)), i);
+                return copy;
+            }
+            if (v is IList list)
+            {
+                IList copy = (IList)Activator.CreateInstance(v.GetType());
+                foreach (object o in list) copy.Add(Map(o));
+                return copy;
+            }
+            IDictionary dict = (IDictionary)v, made = (IDictionary)Activator.CreateInstance(v.GetType());
+            foreach (DictionaryEntry e in dict) made[e.Key] = Map(e.Value);
+            return made;
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)
