@@ -81,11 +81,9 @@ public class StatusManageController : MonoBehaviour
 				continue;
 			}
 			
-			// The slot's item may be used up and gone from the inventory (search result -1).
-			int itemIdx = dcai.SearchCharaItemByItemId (charaSetData.GetItemSlotItemId (cnt));
-			if (itemIdx == -1)
-				continue;
-			DataCharacterItem tChaI = dcai.charaItemList [itemIdx];
+			// Indexes the list straight from the search result, so the item held in the slot must
+			// be in the inventory.
+			DataCharacterItem tChaI = dcai.charaItemList [dcai.SearchCharaItemByItemId (charaSetData.GetItemSlotItemId (cnt))];
 			
 			if (tChaI == null)
 				continue;
