@@ -17,6 +17,8 @@ public static partial class Scenes
         {
             case "Title":
                 Add("GameDataManageController", typeof(GameSaveLoadManage));
+                // Kept across scenes: its Start sets the flags' defaults here, before Menu loads the saved ones.
+                Add("CharacterDataCommon", typeof(DataCharacterCommon));
                 Add("TopManageController", typeof(TopManageController));
                 Add("Panel-Title/Sprite-TitleScreen", typeof(TopScreenAction));
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestClover", typeof(TopTestAction)).tag = "01";

@@ -102,7 +102,7 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             go.Use();
-            if (newParent != null) newParent.go.Use();
+            if (!ReferenceEquals(newParent, null)) newParent.go.Use();
             Vector3 world = position;
             bool wasActive = go.activeInHierarchy;
             if (parentT != null) parentT.children.Remove(this);

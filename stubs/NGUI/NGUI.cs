@@ -83,7 +83,8 @@ public class UIButton : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    public float value;
+    float current;
+    public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
 
     /// <summary>The user drags the thumb to a percentage of the bar (the player's send).</summary>
     public void DragToPercent(int percent) { value = Mathf.Clamp01(percent / 100f); }
