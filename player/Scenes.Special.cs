@@ -11,6 +11,26 @@ public static partial class Scenes
         mmc.spmc = spmc.gameObject;
     }
 
+    // The logic puzzle: its controller, the four arrows and the fill (tag 1) and mark (tag 2) buttons.
+    static partial void LogicPuzzle()
+    {
+        Add("GameDataManageController", typeof(GameSaveLoadManage));
+        LogicManageController lmc = Add("LogicManageController", typeof(LogicManageController)).GetComponent<LogicManageController>();
+        foreach (string arrow in new[] { "Up", "Down", "Left", "Right" })
+            Add("Panel-basePanel/Button-" + arrow, typeof(LogicButtonAction)).tag = arrow.ToLower();
+        Add("Panel-basePanel/Button-Fill", typeof(LogicCircleButtonAction)).tag = "1";
+        Add("Panel-basePanel/Button-Mark", typeof(LogicCircleButtonAction)).tag = "2";
+        Button("Panel-basePanel/Button-back", lmc.BackMenuScene);
+    }
+
+    // The encyclopedia's quest replay.
+    static partial void Replay()
+    {
+        Add("GameDataManageController", typeof(GameSaveLoadManage));
+        ReplayManageController rmc = Add("ReplayManageController", typeof(ReplayManageController)).GetComponent<ReplayManageController>();
+        Button("Panel-basePanel/Button-back", rmc.BackSpecialPage);
+    }
+
     static partial void SpecialPrefab(string path, GameObject prefab)
     {
         switch (path)

@@ -200,15 +200,15 @@ public class Common {
 	{
 		string rank = string.Empty;
 		//記録から順位を判定
-		if( String.Compare( nStr, "00:40" ) == -1 )
+		if( String.Compare( nStr, "00:40" ) < 0 )
 		{
 			rank = "s";
 		}
-		else if( String.Compare( nStr, "01:00" ) == -1 )
+		else if( String.Compare( nStr, "01:00" ) < 0 )
 		{
 			rank = "a";
 		}
-		else if( String.Compare( nStr, "01:30" ) == -1 )
+		else if( String.Compare( nStr, "01:30" ) < 0 )
 		{
 			rank = "b";
 		}

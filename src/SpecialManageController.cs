@@ -1403,6 +1403,8 @@ public class SpecialManageController : MonoBehaviour
         }
 
         dcmg.SetLogicIdNow(logicId);
+
+        Application.LoadLevel("LogicPuzzle");
     }
 
     /**
@@ -1878,7 +1880,7 @@ public class SpecialManageController : MonoBehaviour
      * */
     public void CallbackFadeOutTweenAlphaFinish()
     {
-
+        Application.LoadLevel("Replay");
     }
 
     /**

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Encyclopedia copy of the quest animation player: same tap flow, but nothing is notified when it
-/// ends and the backdrop is solid black.
+/// Encyclopedia copy of the quest animation player: same tap flow, but when it ends it shows the
+/// replay list and its back button again, and the backdrop is solid black.
 /// </summary>
 public class SsQuestAnimationPedia : MonoBehaviour {
     // basePanel
@@ -48,12 +48,14 @@ public class SsQuestAnimationPedia : MonoBehaviour {
 	void Update() {
         if (Input.GetMouseButtonDown(0)) {
             SoundManager.Instance.PlaySE(25);
-            // Tapping after the last animation only destroys this view; no controller is told.
+            // Tapping after the last animation ends this view and shows the list again.
             if (nowAnimeNo > ssSpObj.GetAnimationTotalCount()) {
                 Debug.Log("end anim:");
                 ssSpObj.AnimationStop();
                 Destroy(this.gameObject);
                 Destroy(blockLayer);
+                rootObj.transform.FindChild("PediaList").gameObject.SetActive(true);
+                rootObj.transform.FindChild("Button-back").gameObject.SetActive(true);
                 return;
             }
 
@@ -81,6 +83,8 @@ public class SsQuestAnimationPedia : MonoBehaviour {
                     ssSpObj.AnimationStop();
                     Destroy(this.gameObject);
                     Destroy(blockLayer);
+                    rootObj.transform.FindChild("PediaList").gameObject.SetActive(true);
+                    rootObj.transform.FindChild("Button-back").gameObject.SetActive(true);
                     return;
                 }
 

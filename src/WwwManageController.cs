@@ -86,7 +86,7 @@ public class WwwManageController : MonoBehaviour {
 			if (null != errFunc) {
 				target.SendMessage(errFunc, www.error);
 			}
-		} else {
+		} else if (null != recvFunc) {
 			target.SendMessage(recvFunc, www.text);
 		}
 	}

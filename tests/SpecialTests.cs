@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
+using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Xml.Linq;
 using Xunit;
 
 public class SpecialTests
@@ -128,5 +131,127 @@ public class SpecialTests
         play.Menu().Do(ToSpecial);
         Assert.DoesNotContain("Sprite-Today", Shown(play, "Special"));
         play.Stop();
+    }
+
+    // Fills the picture of logic puzzle 0 row by row: to each run's first tile, fill held over the run.
+    static string[] SolveLogic()
+    {
+        string xml = Path.Combine(AppContext.BaseDirectory, "Resources/Xml/LogicPuzzleQuestionList.xml");
+        HashSet<int> answer = XDocument.Load(xml).Descendants("logic").First(l => (int)l.Element("logic_no") == 0)
+            .Element("ans_tile").Value.Split(',').Select(int.Parse).ToHashSet();
+        var commands = new List<string>();
+        int col = 1, row = 1;
+        void Move(int c, int r)
+        {
+            for (; row < r; row++) commands.AddRange(new[] { "press Button-Down", "release Button-Down" });
+            for (; col < c; col++) commands.AddRange(new[] { "press Button-Right", "release Button-Right" });
+            for (; col > c; col--) commands.AddRange(new[] { "press Button-Left", "release Button-Left" });
+        }
+        for (int r = 1; r <= 10; r++)
+            for (int c = 1; c <= 10; c++)
+            {
+                if (!answer.Contains((r - 1) * 10 + c)) continue;
+                Move(c, r);
+                commands.Add("press Button-Fill");
+                while (c < 10 && answer.Contains((r - 1) * 10 + c + 1)) Move(++c, r);
+                commands.Add("release Button-Fill");
+            }
+        return commands.ToArray();
+    }
+
+    static readonly string[] ToLogicPuzzle = ToSpecial.Concat(new[] { "click Button-TenLogic", "click Button-logicIcon000", "click Button-PuzzlePlay", "wait 0.1" }).ToArray();
+
+    [Fact]
+    public void TheLogicPuzzleIsSolvedWithTheArrowsAndButtonsThenItsTimeRankAndRewardAreKeptAndTheDayIsUsed()
+    {
+        using var play = new Play();
+        GameServer.User user = play.Registered();
+        play.Menu().Do(ToLogicPuzzle);
+        Assert.Equal("2 2", play.Label("LogicBoard/Label-Row02"));
+        Assert.Equal("6", play.Label("LogicBoard/Label-Col05"));
+        play.Do(SolveLogic());
+        string time = play.Label("LogicResult/Label-Time");
+        Assert.Matches("^00:0[0-9]$", time);
+        Assert.Contains("LogicResult/Sprite-Rank sprite=:minigame_result_rank_s", Shown(play, "LogicResult"));
+        Assert.Equal(time, play.Label("LogicResult/Label-TimeBest"));
+        string reward = play.Label("LogicResult/Label-RewardName");
+        Assert.Contains(reward, new[] { "Stamina Drink", "Treasure Charm" });
+        Assert.Equal("Heart", play.Label("LogicBoard/Label-Title"));
+        Assert.Equal(DateTime.Today, user.miniGameDay);
+        Assert.Equal("{\"0\":\"" + time + "\"}", play.Saved()["recordMiniGame"]);
+        Assert.Contains("\"itemId\":\"" + (reward == "Stamina Drink" ? 41 : 44) + "\"", play.Saved()["invItem"]);
+
+        play.Do(new[] { "click LogicResult/Button-Menu", "wait 0.5" }.Concat(ToSpecial).Concat(new[] { "click Button-TenLogic" }).ToArray());
+        Assert.Contains("Button-logicIcon000/Background sprite=LogicPuzzleAtlas:logic_answer_000", Shown(play, "Grid"));
+        play.Do("click Button-logicIcon000");
+        Assert.Equal(time, play.Label("Sprite-PuzzleData/Label-TimeBest"));
+        Assert.Contains("Sprite-PuzzleData/Sprite-RankSprite sprite=:minigame_result_rank_s", Shown(play, "LogicPuzzleDetail"));
+        Assert.Equal("本日終了", play.Label("Button-PuzzlePlay/Label"));
+        play.Do("click Button-PuzzlePlay", "wait 0.5");
+        Assert.Contains("Panel-Menu/Special/SpecialLogicPuzzleObj/LogicPuzzleDetail", Shown(play, "Special"));
+        play.Stop();
+        Assert.Equal(1, play.Err.Split('\n').Count(l => l == "scene LogicPuzzle"));
+        Assert.DoesNotContain("error", play.Err);
+    }
+
+    [Fact]
+    public void AWrongTileBlocksTheSolutionUntilClearedMarksDoNotAndASlowerPlayRanksLowerButKeepsTheBestTime()
+    {
+        using var play = new Play();
+        GameServer.User user = play.Registered();
+        play.Menu().Do(ToLogicPuzzle);
+        play.Do(SolveLogic());
+        string best = play.Label("LogicResult/Label-Time");
+        play.Stop();
+
+        user.miniGameDay = DateTime.Today.AddDays(-1);
+        play.Menu().Do(ToLogicPuzzle);
+        // Tile 1 is not in the picture: filled, then marked (a mark does not count).
+        play.Do("press Button-Fill", "release Button-Fill", "wait 70");
+        play.Do(SolveLogic());
+        Assert.Null(play.Label("LogicResult/Label-Time"));
+        play.Do(Enumerable.Repeat(new[] { "press Button-Left", "release Button-Left", "press Button-Up", "release Button-Up" }, 9).SelectMany(c => c)
+            .Concat(new[] { "press Button-Mark", "release Button-Mark" }).ToArray());
+        Assert.Matches("^01:[12]", play.Label("LogicResult/Label-Time"));
+        Assert.Contains("Sprite-Rank sprite=:minigame_result_rank_b", Shown(play, "LogicResult"));
+        Assert.Equal(best, play.Label("LogicResult/Label-TimeBest"));
+        Assert.Contains(play.Label("LogicResult/Label-RewardName"), new[] { "Healing Herb", "Power Tonic" });
+        play.Stop();
+        Assert.Equal("{\"0\":\"" + best + "\"}", play.Saved()["recordMiniGame"]);
+    }
+
+    [Fact]
+    public void TheReplayListsTheQuestsWithStoriesAndPlaysAClearedOnesMessagesTapByTapThenBackGoesToMenu()
+    {
+        using var play = new Play();
+        play.Registered();
+        // Quests 1 and 3 cleared (the save keeps quest n under n - 1).
+        string file = Path.Combine(play.SaveDir, "PlayerPrefs.json");
+        var prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+        prefs["dcqp"] = "{\"0\":true,\"1\":false,\"2\":true}";
+        File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Bedia", "wait 1" }).ToArray());
+        Assert.Equal("2/3", play.Label("Button-PediaReplay/Sprite-Frame/Label-Prog"));
+        play.Do("click Button-PediaReplay", "wait 1.2");
+        string list = Shown(play, "PediaList");
+        Assert.Contains("Grid/ReplayIcon_004/Background sprite=:stage_select_000", list);
+        Assert.Contains("Grid/ReplayIcon_003/Background sprite=:stage_select_001", list);
+        play.Do("click ReplayIcon_004");
+        Assert.Null(play.Label("TalkBaloon"));
+        play.Do("click ReplayIcon_001");
+        var talk = new List<string> { play.Label("TalkBaloon") };
+        for (int i = 0; i < 3; i++)
+        {
+            play.Do("tap 300 600");
+            talk.Add(play.Label("TalkBaloon"));
+        }
+        Assert.Equal(new[] { "Hello there! I am Pip, a traveling scribe.", "Nice to meet you, Pip. What brings you here?",
+            "Blobs are blocking the meadow path. Can you help?", "Leave it to me!" }, talk);
+        play.Do("tap 300 600");
+        Assert.Contains("Panel-basePanel/PediaList/Scroll View/Grid/ReplayIcon_001", Shown(play, "Panel-basePanel"));
+        play.Do("click Button-back", "wait 0.5");
+        Assert.NotNull(play.Label("Label-Clover"));
+        play.Stop();
+        Assert.DoesNotContain("Exception", play.Err);
     }
 }

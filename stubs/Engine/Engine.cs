@@ -364,8 +364,9 @@ namespace UnityEngine
         public static void Step()
         {
             Input.BeginFrame();
+            // A component whose Destroy is pending (destroyed in its first frame) never gets Start.
             foreach (Behaviour b in behaviours.ToList())
-                if (!b.started && b.awoken && !b.destroyed && b.enabled && b.go.activeInHierarchy)
+                if (!b.started && b.awoken && !b.destroyed && !toDestroy.Contains(b) && b.enabled && b.go.activeInHierarchy)
                 {
                     b.started = true;
                     Safe(() => Call(b, "Start", null, false));
