@@ -20,7 +20,6 @@ public static partial class Scenes
                 // Kept across scenes: its Start sets the flags' defaults here, before Menu loads the saved ones.
                 Add("CharacterDataCommon", typeof(DataCharacterCommon));
                 Add("TopManageController", typeof(TopManageController));
-                Add("CharacterDataCommon", typeof(DataCharacterCommon));
                 Add("Panel-Title/Sprite-TitleScreen", typeof(TopScreenAction));
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestClover", typeof(TopTestAction)).tag = "01";
                 Add("Panel-Title/Sprite-TitleScreen/Panel/Button-TestCoin", typeof(TopTestAction)).tag = "02";
