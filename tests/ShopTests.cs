@@ -81,7 +81,7 @@ public class ShopTests
     {
         using var play = new Play();
         GameServer.User user = play.Registered();
-        play.Menu().Do("tap 280 50", "wait 2.2", "click Button-CloverShop");
+        play.Menu().Do("tap 280 50", "wait 2.2", "click Button-CloverShop", "wait 0.1");
         Assert.Equal("clover_350", play.Label("Button-CloverIcon_001/Label-ProductId"));
         Assert.Equal("×350", play.Label("Button-CloverIcon_001/Label-PurchaseCnt"));
         play.Do("click Button-CloverIcon_001", "wait 0.5", "click Button-CloverIcon_001", "wait 0.5");
@@ -97,7 +97,7 @@ public class ShopTests
         using var play = new Play();
         GameServer.User user = play.Registered();
         // Back in Menu the shop listens to the store twice: the order is posted twice, granted once.
-        play.Menu().Do("tap 280 50", "wait 2.2", "scene Menu", "wait 1", "tap 280 50", "wait 2.2", "click Button-CloverShop",
+        play.Menu().Do("tap 280 50", "wait 2.2", "scene Menu", "wait 1", "tap 280 50", "wait 2.2", "click Button-CloverShop", "wait 0.1",
             "send AndroidInAppPurchaseManager TestPays 1", "click Button-CloverIcon_001", "wait 0.5");
         Assert.Equal("000350", play.Label("Label-Clover"));
         Assert.Equal("300円支払い\\n350クローバーを獲得した！", play.Label("PopupPurchaseSuccess/Label-ConfirmText"));

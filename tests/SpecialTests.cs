@@ -19,10 +19,9 @@ public class SpecialTests
     {
         using var play = new Play();
         play.Registered();
-        // The serial code button shows once the top page is shown again after the server's answer.
-        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Present", "click Button-back", "click Button-SerialCode", "type Sprite-PreReg/Input NOPE-0000" }).ToArray());
+        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-SerialCode", "type Sprite-PreReg/Input NOPE-0000", "wait 0.1" }).ToArray());
         Assert.Equal("存在しない\\nシリアルコードです", play.Label("PopupSerialError/Label-ConfirmText"));
-        play.Do("click PopupSerialError/Button-Ok", "type Sprite-PreReg/Input NEWTIME-2026-0001");
+        play.Do("click PopupSerialError/Button-Ok", "type Sprite-PreReg/Input NEWTIME-2026-0001", "wait 0.1");
         Assert.Equal("000500", play.Label("Label-Clover"));
         Assert.Contains("SpecialSerialObj/Sprite-PreReg/Sprite-Finished", Shown(play, "SpecialSerialObj"));
         play.Stop();
@@ -30,7 +29,7 @@ public class SpecialTests
         Assert.Contains("\"weaponId\":\"45\"", play.Saved()["invWeapon"]);
         Assert.Contains("\"45\":\"True\"", play.Saved()["recordWep"]);
 
-        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Present", "click Button-back", "click Button-SerialCode" }).ToArray());
+        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-SerialCode" }).ToArray());
         string serial = Shown(play, "SpecialSerialObj");
         Assert.Contains("Sprite-PreReg/Sprite-Finished", serial);
         Assert.DoesNotContain("Sprite-PreReg/Input", serial);
@@ -44,26 +43,26 @@ public class SpecialTests
         GameServer.User user = play.Registered();
         user.call_count = 30;
         user.notices.AddRange(new[] { 1, 2 });
-        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Present" }).ToArray());
+        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Present", "wait 0.1" }).ToArray());
         string page = Shown(play, "Panel-Menu");
         Assert.Contains("Sprite-FriendGift/Button-Gift/Notice1", page);
         Assert.Contains("Sprite-LoginGift/Button-Gift/Notice2", page);
         var got = new List<string>();
         for (int i = 0; i < 6; i++)
         {
-            play.Do("click Sprite-FriendGift/Button-Gift");
+            play.Do("click Sprite-FriendGift/Button-Gift", "wait 0.1");
             got.Add(play.Label("PopupSerialSerialSuccess/Label-ConfirmText"));
             play.Do("click PopupSerialSerialSuccess/Button-Ok");
         }
         Assert.Equal(new[] { "50クローバーを入手した！", "Stamina Drinkを入手した！", "Bronze Swordを入手した！" }, got.Take(3));
-        play.Do("click Sprite-FriendGift/Button-Gift");
+        play.Do("click Sprite-FriendGift/Button-Gift", "wait 0.1");
         Assert.Equal("入手可能なアイテムはありません", play.Label("PopupFriGiftError/Label-ConfirmText"));
         Assert.DoesNotContain("NoticeMark_", Shown(play, "Sprite-Footer"));
-        play.Do("click Sprite-LoginGift/Button-Gift");
+        play.Do("click Sprite-LoginGift/Button-Gift", "wait 0.1");
         Assert.Equal("30クローバーを入手した！", play.Label("PopupBonusSuccess/Label-ConfirmText"));
-        play.Do("click PopupBonusSuccess/Button-Ok", "click Sprite-LoginGift/Button-Gift");
+        play.Do("click PopupBonusSuccess/Button-Ok", "click Sprite-LoginGift/Button-Gift", "wait 0.1");
         Assert.Equal("本日は既に\\n受取済です", play.Label("PopupBonusError/Label-ConfirmText"));
-        play.Do("click Button-GiftList");
+        play.Do("click Button-GiftList", "wait 0.1");
         string[] list = play.Do("show Grid-GiftList");
         Assert.Equal(6, list.Count(l => l.Contains("/Label-Title label=\"同行数")));
         Assert.Contains(list, l => l.EndsWith("FriendGiftList_02/Label-RewardName label=\"Stamina Drink×3\""));
@@ -119,7 +118,7 @@ public class SpecialTests
         play.Server.News.Add(JsonNode.Parse("{\"news_id\": 2, \"created_at\": \"2026-12-05 09:00:00\", \"title\": \"Logic puzzles\", \"contents\": \"Ten new puzzles.\"}"));
         play.Menu().Do(ToSpecial);
         Assert.Contains("Button-News/Background/Sprite-Today", Shown(play, "Special"));
-        play.Do("click Button-News");
+        play.Do("click Button-News", "wait 0.1");
         Assert.Equal(new[] { "Welcome", "Logic puzzles" }, play.Do("show Grid").Where(l => l.Contains("/Label-NewsTitle")).Select(l => l.Split('"')[1]));
         play.Do("click Sprite-NewsInfo_002");
         Assert.Equal("Ten new puzzles.", play.Label("Label-Contents"));

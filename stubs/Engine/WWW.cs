@@ -1,6 +1,6 @@
 // Stand-in for the engine's WWW and WWWForm: a real HTTP POST of the form's fields, sent to the
 // scheme, host and port that GAME_SERVER names (http://127.0.0.1:5080 when unset) in place of the
-// address written in the code. A request that answers within a few seconds is done by the next
+// address written in the code. A request that answers within a few seconds is done in the next
 // frame, so the same input gives the same run.
 using System;
 using System.Collections.Generic;
@@ -20,6 +20,7 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
         readonly Task<KeyValuePair<string, string>> request;
+        readonly int sentInFrame = Engine.frame;
         bool waited;
 
         public WWW(string url, WWWForm form) { request = Post(Redirect(url), form); }
@@ -54,6 +55,8 @@ namespace UnityEngine
         {
             get
             {
+                // As in the engine, a request is never done in the frame that sent it.
+                if (Engine.frame == sentInFrame) return false;
                 if (!waited)
                 {
                     waited = true;
