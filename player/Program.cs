@@ -2,13 +2,20 @@
 // Log lines go to standard error, the commands' output to standard output.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
 public static class Program
 {
-    public static int Main()
+    static TextWriter output;
+
+    public static int Main() { return Play(Console.In, Console.Out); }
+
+    /// <summary>Loads Title and runs the commands read from input, writing their output.</summary>
+    public static int Play(TextReader input, TextWriter writer)
     {
+        output = writer;
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.SceneBuilder = Scenes.Build;
@@ -16,11 +23,11 @@ public static class Program
         Engine.Safe(() => Engine.LoadScene("Title"));
         Engine.Step();
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while ((line = input.ReadLine()) != null)
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
-            Console.WriteLine("> " + line);
+            output.WriteLine("> " + line);
             if (line == "quit") break;
             Engine.Safe(() => Run(line));
         }
@@ -78,7 +85,7 @@ public static class Program
                 Show(Arg(1));
                 break;
             default:
-                Console.WriteLine("unknown command: " + words[0]);
+                output.WriteLine("unknown command: " + words[0]);
                 break;
         }
     }
@@ -103,7 +110,7 @@ public static class Program
         if (path != null)
         {
             under = Engine.FindPath(path);
-            if (under == null) { Console.WriteLine("not found: " + path); return; }
+            if (under == null) { output.WriteLine("not found: " + path); return; }
         }
         foreach (GameObject g in Engine.ActiveObjects(under))
         {
@@ -115,7 +122,7 @@ public static class Program
                 else if (c is UISprite sprite) text += " sprite=" + (sprite.atlas == null ? "" : sprite.atlas.name) + ":" + sprite.spriteName;
                 else if (c is UISlider slider) text += " slider=" + slider.value.ToString("0.##");
             }
-            Console.WriteLine(text.Replace("\n", "\\n"));
+            output.WriteLine(text.Replace("\n", "\\n"));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -90,19 +91,40 @@ public class ShopTests
         Assert.Equal(2, play.Err.Split('\n').Count(l => l == "purchase:clover_350"));
         Assert.Empty(user.purchases);
     }
+}
 
+[Collection("paying")]
+public class ShopPaidTests
+{
     [Fact]
     public void APaidPurchaseIsRegisteredAndGrantsTheServersCloversOncePerOrder()
     {
         using var play = new Play();
         GameServer.User user = play.Registered();
         // Back in Menu the shop listens to the store twice: the order is posted twice, granted once.
-        play.Menu().Do("tap 280 50", "wait 2.2", "scene Menu", "wait 1", "tap 280 50", "wait 2.2", "click Button-CloverShop", "wait 0.1",
-            "send AndroidInAppPurchaseManager TestPays 1", "click Button-CloverIcon_001", "wait 0.5");
-        Assert.Equal("000350", play.Label("Label-Clover"));
-        Assert.Equal("300円支払い\\n350クローバーを獲得した！", play.Label("PopupPurchaseSuccess/Label-ConfirmText"));
-        play.Stop();
+        string[] shown = Paying.Play(play, "click Sprite-TitleScreen", "wait 3", "tap 280 50", "wait 2.2", "scene Menu", "wait 1", "tap 280 50", "wait 2.2",
+            "click Button-CloverShop", "wait 0.1", "click Button-CloverIcon_001", "wait 0.5", "show Label-Clover", "show PopupPurchaseSuccess/Label-ConfirmText", "quit");
+        Assert.Contains(shown, l => l.EndsWith("Label-Clover label=\"000350\""));
+        Assert.Contains(shown, l => l.EndsWith("label=\"300円支払い\\n350クローバーを獲得した！\""));
         Assert.Equal(new[] { "clover_350" }, user.purchases.Select(p => p[1]).ToArray());
         Assert.Equal(350L, play.Status()["clover"]);
+    }
+}
+
+[CollectionDefinition("paying", DisableParallelization = true)]
+public class Paying
+{
+    /// <summary>
+    /// This test's own code sets the store to pay, so the player runs here, in the test's process
+    /// (no other test does), alone, with the save folder and server of the given play.
+    /// </summary>
+    public static string[] Play(Play play, params string[] commands)
+    {
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", play.SaveDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER", play.Server.Address);
+        AndroidInAppPurchaseManager.TestPays = true;
+        var output = new System.IO.StringWriter();
+        Program.Play(new System.IO.StringReader(string.Join("\n", commands)), output);
+        return output.ToString().Split('\n');
     }
 }

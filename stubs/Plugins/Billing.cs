@@ -1,10 +1,10 @@
 // Stand-in for the Android and iOS billing plug-ins: the store's products, its events and its
 // purchases, with no billing service behind them. The Android store connects, lists the products the
 // game adds and answers each purchase with an "on_product_purchased" event: unpaid (no success, no
-// purchase in it) unless a test's own call set the store to pay (the player's
-// `send AndroidInAppPurchaseManager TestPays 1`); then it reports a purchase of the product under a
-// new order id, and the product stays owned (a purchase of it is refused) until consumed. Nothing in
-// the game, the player or the server sets it to pay. The iOS store answers every purchase unpaid.
+// purchase in it) unless a test's own code set the store to pay (TestPays, a static that no
+// command of the player reaches); then it reports a purchase of the product under a new order id,
+// and the product stays owned (a purchase of it is refused) until consumed. Nothing in the game, the
+// player or the server sets it to pay. The iOS store answers every purchase unpaid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -60,7 +60,10 @@ public class AndroidInAppPurchaseManager : MonoBehaviour
     readonly List<string> products = new List<string>();
     readonly List<string> owned = new List<string>();
     readonly Dictionary<string, List<Action<CEvent>>> listeners = new Dictionary<string, List<Action<CEvent>>>();
-    bool connected, pays;
+    bool connected;
+
+    /// <summary>Set only by a test's own code: purchases pay.</summary>
+    public static bool TestPays;
 
     public void addProduct(string sku) { if (!products.Contains(sku)) products.Add(sku); }
 
@@ -95,7 +98,7 @@ public class AndroidInAppPurchaseManager : MonoBehaviour
     public void purchase(string sku)
     {
         GooglePurchaseTemplate bought = null;
-        if (pays && connected && products.Contains(sku) && !owned.Contains(sku))
+        if (TestPays && connected && products.Contains(sku) && !owned.Contains(sku))
         {
             bought = new GooglePurchaseTemplate
             {
@@ -113,9 +116,6 @@ public class AndroidInAppPurchaseManager : MonoBehaviour
         bool had = owned.Remove(sku);
         Dispatch("on_product_consumed", new BillingResult(had, null));
     }
-
-    /// <summary>A test's call: purchases pay (1) or answer unpaid (0).</summary>
-    public void TestPays(int on) { pays = on != 0; }
 }
 
 public class IOSStoreKitResponse
