@@ -33,7 +33,7 @@ namespace UnityEngine
         internal static float time;
         internal static int frame;
 
-        internal class Timer { public MonoBehaviour owner; public string method; public float due, repeat; }
+        internal class Timer { public MonoBehaviour owner; public string method; public float due; }
 
         // ---- the hierarchy
 
@@ -228,9 +228,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new Timer { owner = owner, method = method, due = time + delay, repeat = repeat });
+            invokes.Add(new Timer { owner = owner, method = method, due = time + delay });
         }
 
         // ---- destroy and instantiate
@@ -401,7 +401,7 @@ namespace UnityEngine
             foreach (Timer t in invokes.ToList())
             {
                 if (time < t.due - 0.0001f || !invokes.Contains(t)) continue;
-                if (t.repeat < 0) invokes.Remove(t); else t.due += Math.Max(t.repeat, FrameTime);
+                invokes.Remove(t);
                 if (t.owner) Safe(() => Invoke(t.owner, t.method, null));
             }
             foreach (Behaviour b in behaviours.ToList())

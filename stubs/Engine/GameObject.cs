@@ -71,8 +71,6 @@ namespace UnityEngine
         internal Transform RawTransform { get { return trans; } }
 
         public string tag { get { Use(); return tagName; } set { Use(); tagName = value; } }
-        public bool CompareTag(string t) { return tag == t; }
-        public int layer { get; set; }
 
         public bool activeSelf { get { Use(); return activeSelfFlag; } }
         public bool activeInHierarchy { get { Use(); return activeSelfFlag && !asset && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); } }
@@ -115,13 +113,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
-        {
-            Use();
-            return Engine.Subtree(trans).Where(t => includeInactive || t.gameObject.activeInHierarchy)
-                .SelectMany(t => t.gameObject.components).OfType<T>().Where(c => !c.destroyed).ToArray();
-        }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string type) { return AddComponent(Engine.TypeNamed(type)); }
 
@@ -153,16 +144,6 @@ namespace UnityEngine
         {
             Transform t = Engine.FindPath(path);
             return t != null ? t.gameObject : Missing(null, path);
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.tagName == tag);
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllObjects().Where(g => g.activeInHierarchy && g.tagName == tag).ToArray();
         }
     }
 }

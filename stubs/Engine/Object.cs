@@ -32,7 +32,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -48,6 +47,5 @@ namespace UnityEngine
             t.rotation = rotation;
             return copy;
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
     }
 }

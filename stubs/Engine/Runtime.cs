@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
         public static float realtimeSinceStartup { get { return Engine.time; } }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     public static class Input
@@ -69,7 +68,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
     }
 
@@ -78,8 +76,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     /// <summary>A yield that waits while Waiting is true (a request in flight).</summary>
     public abstract class CustomYield : YieldInstruction
@@ -133,11 +129,7 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    public class SerializeField : Attribute { }
-
     // Blank components that the missing scenes and prefabs carried.
     public class Collider : Component { }
     public class BoxCollider : Collider { public Vector3 size; }
-    public class Renderer : Component { }
 }

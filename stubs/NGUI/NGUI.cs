@@ -12,7 +12,6 @@ public class EventDelegate
     readonly Callback callback;
     readonly MonoBehaviour target;
     readonly string methodName;
-    public bool oneShot;
 
     public EventDelegate(Callback call) { callback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
@@ -26,22 +25,16 @@ public class EventDelegate
     // A copy for an Instantiate: a target inside the copied objects becomes its copy.
     internal EventDelegate Copy(Dictionary<object, object> map)
     {
-        if (target == null) return new EventDelegate(callback) { oneShot = oneShot };
-        return new EventDelegate(map.TryGetValue(target, out object t) ? (MonoBehaviour)t : target, methodName) { oneShot = oneShot };
+        if (target == null) return new EventDelegate(callback);
+        return new EventDelegate(map.TryGetValue(target, out object t) ? (MonoBehaviour)t : target, methodName);
     }
 
     public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); list.Add(new EventDelegate(callback)); }
     public static void Set(List<EventDelegate> list, EventDelegate del) { list.Clear(); list.Add(del); }
-    public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
-    public static void Add(List<EventDelegate> list, EventDelegate del) { list.Add(del); }
 
     public static void Execute(List<EventDelegate> list)
     {
-        foreach (EventDelegate d in list.ToList())
-        {
-            d.Execute();
-            if (d.oneShot) list.Remove(d);
-        }
+        foreach (EventDelegate d in list.ToList()) d.Execute();
     }
 }
 
@@ -78,7 +71,6 @@ public class UIPanel : MonoBehaviour
 public class UIButton : MonoBehaviour
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public Color defaultColor = Color.white;
 }
 
 public class UISlider : MonoBehaviour
@@ -100,21 +92,17 @@ public class UIInput : MonoBehaviour
         set { text = value; if (label != null) label.text = value; }
     }
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
-    public static UIInput current;
 
     /// <summary>The player's typing: sets the value and runs onSubmit.</summary>
     public void Submit(string text)
     {
         value = text;
-        current = this;
         EventDelegate.Execute(onSubmit);
-        current = null;
     }
 }
 
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f;
     public float cellHeight = 200f;
     public bool repositionNow;
     void Update() { repositionNow = false; }
@@ -132,12 +120,9 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1f;
     public float delay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
-    public static UITweener current;
 
     float factor, started = -1;
     bool forward = true;
-
-    public float tweenFactor { get { return factor; } }
 
     void OnEnable() { started = -1; }
 
@@ -155,24 +140,8 @@ public abstract class UITweener : MonoBehaviour
         if (finished)
         {
             enabled = false;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = null;
         }
-    }
-
-    public void Play(bool playForward)
-    {
-        forward = playForward;
-        enabled = true;
-    }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-    public void ResetToBeginning()
-    {
-        factor = forward ? 0f : 1f;
-        started = -1;
-        Sample(factor);
     }
 
     protected abstract void Sample(float f);
@@ -213,26 +182,12 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
     protected override void Sample(float f) { transform.localPosition = Vector3.Lerp(from, to, f); }
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-    {
-        TweenPosition t = Begin<TweenPosition>(go, duration);
-        t.from = go.transform.localPosition;
-        t.to = pos;
-        return t;
-    }
 }
 
 public class TweenScale : UITweener
 {
     public Vector3 from = Vector3.one, to = Vector3.one;
     protected override void Sample(float f) { transform.localScale = Vector3.Lerp(from, to, f); }
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-    {
-        TweenScale t = Begin<TweenScale>(go, duration);
-        t.from = go.transform.localScale;
-        t.to = scale;
-        return t;
-    }
 }
 
 public class TweenRotation : UITweener
