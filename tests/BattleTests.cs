@@ -129,7 +129,7 @@ public class BattleSkillItemTests
         var prefs = play.Saved();
         prefs["dcset"] = prefs["dcset"].Replace("\"set_skill\":0", "\"set_skill\":" + skill)
             .Replace("\"set_item_id_0\":0", "\"set_item_id_0\":" + item).Replace("\"set_item_count_0\":0", "\"set_item_count_0\":" + count);
-        System.IO.File.WriteAllText(System.IO.Path.Combine(play.SaveDir, "PlayerPrefs.json"), System.Text.Json.JsonSerializer.Serialize(prefs));
+        play.Save(prefs);
     }
 
     [Fact]

@@ -121,6 +121,12 @@ public sealed class Play : IDisposable
         return File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
     }
 
+    /// <summary>Writes the save's parts back (a save edited as by hand).</summary>
+    public void Save(Dictionary<string, string> prefs)
+    {
+        File.WriteAllText(Path.Combine(SaveDir, "PlayerPrefs.json"), JsonSerializer.Serialize(prefs));
+    }
+
     static readonly object prefsLock = new object();
 
     /// <summary>The saved status (EncryptedPlayerPrefs "dcs", with the keys the game sets), or null.</summary>

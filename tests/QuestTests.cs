@@ -34,10 +34,9 @@ public static class Quests
     /// <summary>Writes the quest progress into the save (key: quest number - 1).</summary>
     public static void SaveProgress(this Play play, string json)
     {
-        string file = Path.Combine(play.SaveDir, "PlayerPrefs.json");
         var prefs = play.Saved();
         prefs["dcqp"] = json;
-        File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(prefs));
+        play.Save(prefs);
     }
 }
 

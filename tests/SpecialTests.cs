@@ -225,10 +225,7 @@ public class SpecialTests
         using var play = new Play();
         play.Registered();
         // Quests 1 and 3 cleared (the save keeps quest n under n - 1).
-        string file = Path.Combine(play.SaveDir, "PlayerPrefs.json");
-        var prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-        prefs["dcqp"] = "{\"0\":true,\"1\":false,\"2\":true}";
-        File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+        play.SaveProgress("{\"0\":true,\"1\":false,\"2\":true}");
         play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Bedia", "wait 1" }).ToArray());
         Assert.Equal("2/3", play.Label("Button-PediaReplay/Sprite-Frame/Label-Prog"));
         play.Do("click Button-PediaReplay", "wait 1.2");

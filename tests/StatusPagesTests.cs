@@ -21,13 +21,12 @@ public class StatusPagesTests
         (int id, int count)[] items = null, int[] seals = null, int[] fashion = null)
     {
         play.Registered();
-        string file = Path.Combine(play.SaveDir, "PlayerPrefs.json");
-        var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+        var prefs = play.Saved();
         int day = 1;
         string Date() { return new System.DateTime(2035, 1, 1).AddDays(day++).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture); }
         void Add(string key, string prefix, IEnumerable<Dictionary<string, string>> entries)
         {
-            var list = JsonNode.Parse((string)prefs[key]).AsObject();
+            var list = JsonNode.Parse(prefs[key]).AsObject();
             foreach (var e in entries) list[prefix + list.Count] = new JsonObject(e.Select(kv => KeyValuePair.Create(kv.Key, (JsonNode)kv.Value)));
             prefs[key] = list.ToJsonString();
         }
@@ -47,7 +46,7 @@ public class StatusPagesTests
             { ["itemId"] = it.id.ToString(), ["itemCount"] = it.count.ToString(), ["registDate"] = Date() }));
         Add("invSeal", "sealList_", (seals ?? new int[0]).Select(s => new Dictionary<string, string> { ["sealId"] = s.ToString(), ["ec"] = "0", ["registDate"] = Date() }));
         Add("invFashion", "fashionList_", (fashion ?? new int[0]).Select(f => new Dictionary<string, string> { ["fashionId"] = f.ToString(), ["registDate"] = Date() }));
-        File.WriteAllText(file, prefs.ToJsonString());
+        play.Save(prefs);
     }
 
     static string Setting(Play play) { return play.Saved()["dcset"]; }

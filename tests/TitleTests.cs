@@ -91,12 +91,11 @@ public class TitleTests
         play.Run("click Sprite-TitleScreen", "wait 3");
         Assert.Contains("scene Menu", play.Err);
 
-        string file = System.IO.Path.Combine(play.SaveDir, "PlayerPrefs.json");
-        string text = System.IO.File.ReadAllText(file);
-        string dcs = play.Saved()["dcs"];
-        char[] changed = dcs.ToCharArray();
+        var prefs = play.Saved();
+        char[] changed = prefs["dcs"].ToCharArray();
         changed[60] = changed[60] == 'A' ? 'B' : 'A';
-        System.IO.File.WriteAllText(file, text.Replace(dcs, new string(changed)));
+        prefs["dcs"] = new string(changed);
+        play.Save(prefs);
         play.Run("click Sprite-TitleScreen", "wait 3");
         Assert.Contains("scene Register", play.Err);
     }
