@@ -97,16 +97,22 @@ namespace UnityEngine
         /// <summary>Calls a method by name (public or private, 0 or 1 argument); false when there is none.</summary>
         internal static bool Call(Component c, string name, object arg, bool argAllowed)
         {
-            MethodInfo m = (argAllowed && arg != null ? Method(c.GetType(), name, true) : null) ?? Method(c.GetType(), name, false)
-                ?? (argAllowed ? Method(c.GetType(), name, true) : null);
+            MethodInfo m = Lookup(c.GetType(), name, arg, argAllowed);
             if (m == null) return false;
             Invoke(c, m, arg);
             return true;
         }
 
+        // With an argument, the one-parameter form first; without, the parameterless one.
+        static MethodInfo Lookup(Type type, string name, object arg, bool argAllowed)
+        {
+            return (argAllowed && arg != null ? Method(type, name, true) : null) ?? Method(type, name, false)
+                ?? (argAllowed ? Method(type, name, true) : null);
+        }
+
         internal static object Invoke(Component c, string name, object arg)
         {
-            MethodInfo m = (arg != null ? Method(c.GetType(), name, true) : null) ?? Method(c.GetType(), name, false) ?? Method(c.GetType(), name, true);
+            MethodInfo m = Lookup(c.GetType(), name, arg, true);
             if (m == null) throw new MissingMethodException(c.GetType().Name, name);
             return Invoke(c, m, arg);
         }
