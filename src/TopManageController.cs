@@ -311,12 +311,14 @@ public class TopManageController : MonoBehaviour {
 	public void TestCoin(){
 		if(charaData.GetUniqueId() != 0){
 			charaData.SumCoin(50000u);
+			GameObject.Find("GameDataManageController").gameObject.GetComponent<GameSaveLoadManage>().SaveCharacterDataStatus();
 			SoundManager.Instance.PlaySE(15);
 		}
 	}
 	public void TestClover(){
 		if(charaData.GetUniqueId() != 0){
 			charaData.SumClover(5000u);
+			GameObject.Find("GameDataManageController").gameObject.GetComponent<GameSaveLoadManage>().SaveCharacterDataStatus();
 			SoundManager.Instance.PlaySE(15);
 		}
 	}
@@ -326,6 +328,7 @@ public class TopManageController : MonoBehaviour {
 			// rather than adding to them.
 			charaData.SetVit(99u);
 			charaData.SetVitMax(99u);
+			GameObject.Find("GameDataManageController").gameObject.GetComponent<GameSaveLoadManage>().SaveCharacterDataStatus();
 			SoundManager.Instance.PlaySE(15);
 		}
 	}

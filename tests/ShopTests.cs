@@ -7,7 +7,7 @@ public class ShopTests
     // A registered player, given coins or clovers by the title's debug buttons, goes to the Shop page.
     static void ToShop(Play play, string debugButton)
     {
-        play.Start().Do("click " + debugButton, "send GameDataManageController SaveCharacterDataStatus", "click Sprite-TitleScreen", "wait 3", "tap 280 50", "wait 2.2");
+        play.Start().Do("click " + debugButton, "click Sprite-TitleScreen", "wait 3", "tap 280 50", "wait 2.2");
     }
 
     static bool Shows(Play play, string path) { return !play.Do("show " + path)[1].StartsWith("not found"); }

@@ -61,18 +61,19 @@ public class TitleTests
     }
 
     [Fact]
-    public void DebugButtonsGrantOnlyToASavedPlayer()
+    public void DebugButtonsGrantOnlyToASavedPlayerAndTheGrantsReachMenu()
     {
-        using var play = new Play().Run("click Button-TestClover", "click Button-TestCoin", "click Button-TestVit", Save);
+        using var play = new Play().Run("click Button-TestClover", "click Button-TestCoin", "click Button-TestVit", "wait 0.1");
         Assert.DoesNotContain("se_15", play.Err);
         Assert.Null(play.Status());
 
-        play.Run(SavedPlayer, "click Button-TestClover", "click Button-TestCoin", "click Button-TestVit", Save);
-        var status = play.Status();
-        Assert.Equal(6500L + 5000, status["clover"]);
-        Assert.Equal(200000L + 50000, status["coin"]);
-        Assert.Equal(99L, status["vit"]);
-        Assert.Equal(99L, status["vitMax"]);
+        play.Registered();
+        play.Start().Do("click Button-TestClover", "click Button-TestClover", "click Button-TestCoin", "click Button-TestVit", "click Sprite-TitleScreen", "wait 3");
+        Assert.Equal("010000", play.Label("Label-Clover"));
+        Assert.Equal("0050000", play.Label("Label-Coin"));
+        Assert.Equal("99/99", play.Label("Label-Vit"));
+        play.Stop(false);
+        Assert.Equal(10000L, play.Status()["clover"]);
 
         play.Run("click Button-TestLogic");
         Assert.Contains("scene LogicPuzzle", play.Err);
