@@ -31,6 +31,10 @@ public static partial class Scenes
                 prefab.transform.Find("Sprite-Frame/Button-Ok").gameObject.AddComponent<BattleFriendReqAction>();
                 prefab.transform.Find("Sprite-Frame/Button-Ng").gameObject.AddComponent<BattleFriendReqAction>();
                 break;
+            case "Prefabs/PopupBattleSkillMini":
+                // The count of attacks left before the skill.
+                prefab.transform.Find("Label-Count").gameObject.AddComponent<UILabel>();
+                break;
             case "Prefabs/FriendListFrame":
                 // The friend mark shows only on friends' rows.
                 prefab.transform.Find("Sprite-Linked").gameObject.SetActive(false);

@@ -280,6 +280,7 @@ public class TutorialBattleManageController : MonoBehaviour
 		if (itemData != null) {
 			slots.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = itemData.GetIconName();
 			slots.transform.FindChild ("Label-ItemStock").GetComponent<UILabel> ().text = "01";
+			GameObject.Find ("CharacterDataSetting").GetComponent<DataCharacterSetting> ().SetItemSlotInfo (0, 22, 1);
 		}
 	}
 

@@ -160,4 +160,25 @@ public class BattleSkillItemTests
         Assert.Contains("useSkill name:First Aid skill_id:1", play.Err);
         Assert.Contains("\"itemId\":\"22\",\"itemCount\":\"4\"", play.Saved()["invItem"]);
     }
+
+    [Fact]
+    public void TheUnchargedSkillButtonShowsTheAttacksLeftForThreeSecondsOrUntilTappedAgain()
+    {
+        using var play = new Play();
+        play.Registered();
+        Equip(play, 1, 0, 0);
+        play.Menu();
+        play.IntoBattle();
+        play.Do("click Button-SkillBtn", "wait 0.1");
+        Assert.Equal("3", play.Label("PopupBattleSkillMini"));
+        play.Do("wait 3");
+        Assert.Null(play.Label("PopupBattleSkillMini"));
+        play.SolvePuzzle();
+        play.Do("wait 2.5", "click Button-SkillBtn", "wait 0.1");
+        Assert.Equal("2", play.Label("PopupBattleSkillMini"));
+        play.Do("click Button-SkillBtn", "wait 0.1");
+        Assert.Null(play.Label("PopupBattleSkillMini"));
+        play.Stop();
+        Assert.DoesNotContain("Exception", play.Err);
+    }
 }

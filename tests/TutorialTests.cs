@@ -18,8 +18,10 @@ public class TutorialTests
     static string Talk(Play play) { return play.Do("show Label-TalkText").FirstOrDefault(l => l.Contains("label=")) ?? ""; }
     static string Title(Play play) { return play.Do("show TutorialTitleLabel").FirstOrDefault(l => l.Contains("label=")) ?? ""; }
 
-    [Fact]
-    public void TheTutorialRunsLessonOneToNineThenSavesAndGoesToMenu()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheTutorialRunsLessonOneToNineHealingWithTheSkillOrItsItemThenSavesAndGoesToMenu(bool item)
     {
         using var play = new Play().Start();
         play.Do(Register);
@@ -42,7 +44,13 @@ public class TutorialTests
         Assert.Contains(Lesson(4), Talk(play));
         play.Do(Messages);
         Assert.Contains("スキルを使用せよ！", Title(play));
-        play.Do("click Button-SkillBtn", "wait 0.1", "click PopupBattle/Button-PopupBtnLeft3", "wait 2");
+        if (item)
+        {
+            play.Do("click BattleItem1", "wait 2");
+            Assert.Equal(new[] { "> show BattleItem1", "Panel-basePanel/ItemStock/BattleItem1", "Panel-basePanel/ItemStock/BattleItem1/Background sprite=:item_icon_0000" }, play.Do("show BattleItem1"));
+        }
+        else
+            play.Do("click Button-SkillBtn", "wait 0.1", "click PopupBattle/Button-PopupBtnLeft3", "wait 2");
         Assert.Contains("label=\"146\"", play.Do("show Label-CharaHp")[1]);
         Assert.Contains(Lesson(5), Talk(play));
         play.Do(Messages);
@@ -68,6 +76,7 @@ public class TutorialTests
         play.Stop();
         Assert.Contains("scene Menu", play.Err);
         Assert.Equal(99L, play.Status()["tutorial"]);
+        Assert.Contains("\"itemId\":\"22\",\"itemCount\":\"" + (item ? 4 : 5) + "\"", play.Saved()["invItem"]);
         Assert.DoesNotContain("Exception", play.Err);
 
         play.Run("click Sprite-TitleScreen", "wait 3");
