@@ -41,9 +41,15 @@ public class SpecialTests
     {
         using var play = new Play();
         GameServer.User user = play.Registered();
-        user.call_count = 30;
-        user.notices.AddRange(new[] { 1, 2 });
-        play.Menu().Do(ToSpecial.Concat(new[] { "click Button-Present", "wait 0.1" }).ToArray());
+        // Other players' battles called the user as support 30 times.
+        using var http = new System.Net.Http.HttpClient();
+        for (int i = 0; i < 30; i++)
+            http.PostAsync(play.Server.Address + "/app", new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string>
+                { ["type"] = "1301", ["act_type"] = "upd", ["user_id"] = "101", ["friend_user_id"] = user.user_id.ToString(), ["call_count"] = "1" })).Result.EnsureSuccessStatusCode();
+        play.Menu();
+        Assert.Contains("NoticeMark_1", Shown(play, "Sprite-Footer"));
+        Assert.Contains("NoticeMark_2", Shown(play, "Sprite-Footer"));
+        play.Do(ToSpecial.Concat(new[] { "click Button-Present", "wait 0.1" }).ToArray());
         string page = Shown(play, "Panel-Menu");
         Assert.Contains("Sprite-FriendGift/Button-Gift/Notice1", page);
         Assert.Contains("Sprite-LoginGift/Button-Gift/Notice2", page);
@@ -74,7 +80,16 @@ public class SpecialTests
         Assert.Contains("\"armorId\":\"2\"", saved["invArmor"]);
         Assert.Contains("\"sealId\":\"2\"", saved["invSeal"]);
         Assert.Contains("\"fashionId\":\"1003\"", saved["invFashion"]);
-        Assert.Empty(user.notices);
+        play.Menu();
+        Assert.DoesNotContain("NoticeMark_", Shown(play, "Sprite-Footer"));
+        play.Stop();
+
+        // The next day the login gift waits again.
+        user.loginGiftDay = DateTime.Today.AddDays(-1);
+        play.Menu();
+        Assert.Contains("NoticeMark_2", Shown(play, "Sprite-Footer"));
+        Assert.DoesNotContain("NoticeMark_1", Shown(play, "Sprite-Footer"));
+        play.Stop();
     }
 
     [Fact]

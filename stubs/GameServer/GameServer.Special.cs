@@ -20,11 +20,19 @@ public sealed partial class GameServer
 
     // A friend gift is earned when the user was called as support gift_id * 5 times.
     const int callsPerGift = 5;
+    List<JsonNode> gifts;
+
+    /// <summary>The next friend gift, when the user has earned it and not taken it yet; else null.</summary>
+    JsonNode FriendGiftWaiting(User user)
+    {
+        JsonNode gift = gifts.Skip(user.friendGiftsTaken).FirstOrDefault();
+        return gift != null && (int)gift["gift_id"] * callsPerGift <= user.call_count ? gift : null;
+    }
 
     partial void SpecialHandlers()
     {
         List<string> serials = seed["serial_codes"].AsArray().Select(s => (string)s).ToList();
-        List<JsonNode> gifts = seed["friend_gifts"].AsArray().OrderBy(g => (int)g["gift_id"]).ToList();
+        gifts = seed["friend_gifts"].AsArray().OrderBy(g => (int)g["gift_id"]).ToList();
 
         // 5: [{serial_disp}]: the serial code button shows while a code is left.
         handlers["5"] = f => List(new Dictionary<string, object> { ["serial_disp"] = serials.Any(s => !usedSerials.Contains(s)) });
@@ -39,31 +47,23 @@ public sealed partial class GameServer
         };
 
         // 1302: the next friend gift earned and not taken: [{status OK, type, item_id, count}], or
-        // [{status NG, error_code 1}]. When none is left, the friend gift notice (1) goes.
+        // [{status NG, error_code 1}].
         handlers["1302"] = f =>
         {
             User user = Caller(f);
-            JsonNode gift = gifts.Skip(user.friendGiftsTaken).FirstOrDefault();
-            if (gift == null || (int)gift["gift_id"] * callsPerGift > user.call_count)
-            {
-                user.notices.Remove(1);
-                return List(new Dictionary<string, object> { ["status"] = "NG", ["error_code"] = 1 });
-            }
+            JsonNode gift = FriendGiftWaiting(user);
+            if (gift == null) return List(new Dictionary<string, object> { ["status"] = "NG", ["error_code"] = 1 });
             user.friendGiftsTaken++;
-            JsonNode next = gifts.Skip(user.friendGiftsTaken).FirstOrDefault();
-            if (next == null || (int)next["gift_id"] * callsPerGift > user.call_count) user.notices.Remove(1);
             return List(new Dictionary<string, object> { ["status"] = "OK", ["type"] = (int)gift["type"], ["item_id"] = (int)gift["item_id"], ["count"] = (int)gift["count"] });
         };
 
         // 2: the friend gifts: gift_id, type, item_id, count.
         handlers["2"] = f => gifts;
 
-        // 1212: the login gift, once a day: [{status OK}], then [{status NG, error_code 1}]. The
-        // login gift notice (2) goes.
+        // 1212: the login gift, once a day: [{status OK}], then [{status NG, error_code 1}].
         handlers["1212"] = f =>
         {
             User user = Caller(f);
-            user.notices.Remove(2);
             if (user.loginGiftDay == DateTime.Today) return List(new Dictionary<string, object> { ["status"] = "NG", ["error_code"] = 1 });
             user.loginGiftDay = DateTime.Today;
             return List(new Dictionary<string, object> { ["status"] = "OK" });

@@ -170,22 +170,26 @@ public sealed partial class GameServer : IDisposable
 
     // 1020: the user's notice ids, one entry each, the first with the status and the flags gacha
     // (the free casual draw is used), news (news not read yet) and mini_game (the logic puzzle was
-    // played today). Without notices the status is NONE.
+    // played today). Without notices the status is NONE. Besides the kept ones: 1 while a friend
+    // gift is earned and not taken, 2 while today's login gift is not taken.
     object Notices(Dictionary<string, string> f)
     {
         User user = Caller(f);
+        var notices = new List<int>(user.notices);
+        if (FriendGiftWaiting(user) != null) notices.Add(1);
+        if (user.loginGiftDay != DateTime.Today) notices.Add(2);
         var first = new Dictionary<string, object>
         {
-            ["status"] = user.notices.Count > 0 ? "OK" : "NONE",
+            ["status"] = notices.Count > 0 ? "OK" : "NONE",
             ["gacha"] = user.freeGachaUsed,
             ["news"] = News.Count > 0 && !user.newsRead,
             ["mini_game"] = user.miniGameDay == DateTime.Today,
         };
         var entries = new List<Dictionary<string, object>> { first };
-        for (int i = 0; i < user.notices.Count; i++)
+        for (int i = 0; i < notices.Count; i++)
         {
             if (i > 0) entries.Add(new Dictionary<string, object>());
-            entries[i]["notice_id"] = user.notices[i];
+            entries[i]["notice_id"] = notices[i];
         }
         return entries;
     }
