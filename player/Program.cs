@@ -68,6 +68,7 @@ public static class Program
                 GameObject.Find(Arg(1)).tag = Arg(2);
                 break;
             case "tap":
+                Engine.RunStarts();
                 Input.Tap(float.Parse(Arg(1)), float.Parse(Arg(2)));
                 Engine.Step();
                 UICamera.TapEmptyScreen(float.Parse(Arg(1)), float.Parse(Arg(2)));
@@ -90,10 +91,12 @@ public static class Program
         }
     }
 
-    // Finds the object (made on use if the missing scene or prefab held it), adds the script the
-    // prefab would have carried and lets its Start run, then passes the input and runs a frame.
+    // Runs the pending Starts, finds the object (made on use if the missing scene or prefab held it),
+    // adds the script the prefab would have carried and lets its Start run, then passes the input
+    // and runs a frame.
     static void Deliver(string path, string script, Action<GameObject> input)
     {
+        Engine.RunStarts();
         GameObject g = GameObject.Find(path).gameObject;
         if (script != null && Engine.ComponentsOf(g).All(c => c.GetType().Name != script))
         {

@@ -42,11 +42,14 @@ public class TitleTests
     }
 
     [Fact]
-    public void OpeningSkipLoadsRegisterAtOnce()
+    public void OpeningSkipLoadsRegisterAtOnceAndItsScreenTakesTheNextTap()
     {
-        using var play = new Play().Run("click Sprite-TitleScreen", "wait 2.1", "click Opening/Button-Skip OpeningSkipAction", "show");
+        using var play = new Play().Run(new[] { "click Sprite-TitleScreen", "wait 2.1", "click Opening/Button-Skip OpeningSkipAction", "show" }
+            .Concat(Play.Register.Skip(2)).Append("wait 2").ToArray());
         Before(play.Err, "play bgm_04", "scene Register");
         Assert.DoesNotContain(play.After("show"), l => l.Contains("Opening"));
+        Assert.Contains("scene Tutorial", play.Err);
+        Assert.DoesNotContain("Exception", play.Err);
     }
 
     [Theory]

@@ -393,13 +393,7 @@ namespace UnityEngine
         public static void Step()
         {
             Input.BeginFrame();
-            // A component whose Destroy is pending (destroyed in its first frame) never gets Start.
-            foreach (Behaviour b in behaviours.ToList())
-                if (!b.started && b.awoken && !b.destroyed && !toDestroy.Contains(b) && b.enabled && b.go.activeInHierarchy)
-                {
-                    b.started = true;
-                    Safe(() => Call(b, "Start", null, false));
-                }
+            RunStarts();
             foreach (Behaviour b in behaviours.ToList())
                 if (b.started && !b.destroyed && b.enabled && b.go.activeInHierarchy) Safe(() => Call(b, "Update", null, false));
             foreach (Coroutine co in coroutines.ToList())
@@ -415,6 +409,18 @@ namespace UnityEngine
             EndFrame();
             time += FrameTime;
             frame++;
+        }
+
+        /// <summary>The pending Starts, which run before a frame's Update and before any input reaches the scripts.</summary>
+        public static void RunStarts()
+        {
+            // A component whose Destroy is pending (destroyed in its first frame) never gets Start.
+            foreach (Behaviour b in behaviours.ToList())
+                if (!b.started && b.awoken && !b.destroyed && !toDestroy.Contains(b) && b.enabled && b.go.activeInHierarchy)
+                {
+                    b.started = true;
+                    Safe(() => Call(b, "Start", null, false));
+                }
         }
 
         /// <summary>The end of a frame: deferred destroys, then a requested scene load.</summary>
