@@ -126,8 +126,8 @@ public class Common {
 	{
 		string returnStr;
 		
-		DateTime time = System.DateTime.Parse( timeStr );
-		returnStr = time.ToUniversalTime().ToString( "yyyy-MM-dd hh:mm:ss");
+		DateTime time = System.DateTime.Parse( timeStr, null, System.Globalization.DateTimeStyles.AdjustToUniversal );
+		returnStr = time.AddHours( 9 ).ToString( "yyyy-MM-dd HH:mm:ss");
 
 		Debug.Log( "time:" + returnStr );
 		return returnStr;
@@ -148,6 +148,7 @@ public class Common {
 			int end = arr[i].IndexOf(';');
 			if (end < 0)
 			{
+				arr[i] = "&" + arr[i];
 				continue;
 			}
 			string hex = arr[i].Substring(0, end);
@@ -156,6 +157,7 @@ public class Common {
 				arr[i] = (char)n + arr[i].Substring(end + 1);
 			}
 			catch {
+				arr[i] = "&" + arr[i];
 			}
 		}
 		return string.Join(string.Empty, arr);
@@ -182,7 +184,7 @@ public class Common {
 		string versionName = packageInfo.Get<string> ("versionName");
 		bundleVersion = versionName;
 #elif UNITY_IPHONE
-		bundleVersion = UnityEngine.iOS.Device.systemVersion;
+		bundleVersion = Application.version;
 		
 #endif
 		return bundleVersion;

@@ -481,6 +481,7 @@ public class FriendManageController : MonoBehaviour {
                 friCIObj.transform.FindChild("Sprite-Hair").gameObject.GetComponent<UISprite>().color = Color.gray;
                 friCIObj.transform.FindChild("Sprite-Body").gameObject.GetComponent<UISprite>().color = Color.gray;
                 friCIObj.transform.FindChild("Sprite-Top").gameObject.GetComponent<UISprite>().color = Color.gray;
+                friCIObj.transform.FindChild("Sprite-Bottom").gameObject.GetComponent<UISprite>().color = Color.gray;
                 friCIObj.transform.FindChild("Sprite-Accessary").gameObject.GetComponent<UISprite>().color = Color.gray;
             }
 

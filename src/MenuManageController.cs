@@ -176,9 +176,6 @@ public class MenuManageController : MonoBehaviour {
 	/// </summary>
 	public void DispTipsPopup (int tarPage) {
 		DataTips dt = loadXmlObj.GetTipsInfoByNoAndPage (tarPage, 0);
-		if (null == dt) {
-			return;
-		}
 
 		// Runs before the seen check, so an old tip is closed even when the new page has none to
 		// show.
@@ -186,6 +183,9 @@ public class MenuManageController : MonoBehaviour {
 			if ("TipsLayer" == child.gameObject.name) {
 				Destroy (child.gameObject);
 			}
+		}
+		if (null == dt) {
+			return;
 		}
 
 		if (dccmn.GetTipsStatus (tarPage)) {

@@ -256,7 +256,7 @@ public class RegistManageController : MonoBehaviour {
 
 		wmc.RegisterReceiveObject(this.gameObject);
 		wmc.RegisterReceiveFunc("ResponseCreateAccount");
-		wmc.PostParam("http://203.0.113.10/app", dewParam);
+		wmc.PostParam("https://203.0.113.10/app", dewParam);
     }
 
 	public void ResponseCreateAccount (string retStr) {

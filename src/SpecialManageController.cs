@@ -1681,7 +1681,7 @@ public class SpecialManageController : MonoBehaviour
         {
             disp = bool.Parse(row["serial_disp"].ToString());
         }
-        if (disp)
+        if (disp && null != rootObj.transform.FindChild("SpecialTopObj/Button-SerialCode"))
         {
             rootObj.transform.FindChild("SpecialTopObj/Button-SerialCode").gameObject.SetActive(true);
         }
