@@ -1763,9 +1763,9 @@ public class BattleManageController : MonoBehaviour
 	// スキル（ダメージ防御）が使用された時の処理
 	public void WrapperDamageGuard(uint effect)
 	{
-		// Sets status 6, the same value as the score-max skill. The guard count itself does not
+		// Status 7 is the guard's own; no gauge changes under it. The guard count itself does not
 		// depend on the status.
-		skillUseStatus = 6;
+		skillUseStatus = 7;
 		skillEnemyGuardCount = (int)effect;
 
 		// Icons are placed from x = -320 in steps of 60. Three charges sit at -320, -260 and -200.

@@ -162,6 +162,21 @@ public class BattleSkillItemTests
     }
 
     [Fact]
+    public void TheBarrierShowsItsGuardsAndTheScoreGaugeKeepsDraining()
+    {
+        using var play = new Play();
+        play.Registered();
+        Equip(play, 7, 0, 0);
+        play.Menu();
+        play.IntoBattle();
+        for (int i = 0; i < 6; i++) { play.SolvePuzzle(); play.Do("wait 2.5"); }
+        play.Do("click Button-SkillBtn", "wait 0.1", "click PopupBattle/Button-PopupBtnLeft3", "wait 3");
+        Assert.Contains("Panel-basePanel/GuardIcon_2", play.Do("show GuardIcon_2"));
+        Assert.True(int.Parse(play.Label("Label-ScorePercent")) < 130);
+        play.Stop();
+    }
+
+    [Fact]
     public void TheUnchargedSkillButtonShowsTheAttacksLeftForThreeSecondsOrUntilTappedAgain()
     {
         using var play = new Play();
