@@ -2046,6 +2046,7 @@ public class BattleManageController : MonoBehaviour
 		IList jarray = jm.GetJsonDecode(retStr);
 		// レコードが取れなかった場合、フレンド未登録ユーザ
 		if(null == jarray) {
+			WrapperQuestLoseInit();
 			return;
 		}
 

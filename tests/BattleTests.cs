@@ -66,6 +66,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ASupportTheServerNoLongerHoldsOffersNoRequestAndLeaves()
+    {
+        using var play = new Play();
+        play.Registered();
+        play.Menu();
+        play.IntoBattle();
+        play.Server.Users.Remove(play.Server.UserById(101));
+        play.WinBattle();
+        play.Do("click RewardPopup/Button-RewardOk", "wait 3");
+        play.Stop();
+        Assert.Contains("scene Menu", play.Err.Substring(play.Err.IndexOf("scene battle")));
+    }
+
+    [Fact]
     public void LosingAQuestLeavesWithoutRewards()
     {
         using var play = new Play();

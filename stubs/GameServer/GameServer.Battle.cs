@@ -13,10 +13,11 @@ public sealed partial class GameServer
     }
 
     // 1004 (user_id: the support, own_id: the player): has the player already asked the support to
-    // be friends (req_flg), with the support's card.
+    // be friends (req_flg), with the support's card; no records for a player it does not hold.
     object SupportRequested(Dictionary<string, string> f)
     {
-        User support = UserById(int.Parse(f["user_id"]));
+        User support = Users.Find(u => u.user_id == int.Parse(f["user_id"]));
+        if (support == null) return "null";
         Dictionary<string, object> card = Card(support);
         card["user_id"] = support.user_id;
         card["req_flg"] = support.requests.Contains(int.Parse(f["own_id"]));
