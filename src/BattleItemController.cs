@@ -62,8 +62,7 @@ public class BattleItemController : MonoBehaviour {
         switch (di.GetItemType()) {
             case 1:
             case 2:// Life
-                // Only recovery items handle the tutorial controller; the other types call bmcS,
-                // which is set only when tutorial is 99.
+                // Every type calls bmcS when tutorial is 99 and tbmcS otherwise, the one that is set.
                 if (this.charaData.GetTutorial() == 99) {
                     this.bmcS.WrapperRecoveryLife(di.GetEffect());
                 } else {
@@ -71,19 +70,39 @@ public class BattleItemController : MonoBehaviour {
                 }
                 break;
             case 3:// Attack UP
-                this.bmcS.WrapperIncreaseAttack(di.GetEffect(), 20f);
+                if (this.charaData.GetTutorial() == 99) {
+                    this.bmcS.WrapperIncreaseAttack(di.GetEffect(), 20f);
+                } else {
+                    this.tbmcS.WrapperIncreaseAttack(di.GetEffect(), 20f);
+                }
                 break;
             case 4:// Deffence UP
-                this.bmcS.WrapperIncreaseDeffence(di.GetEffect(), 20f);
+                if (this.charaData.GetTutorial() == 99) {
+                    this.bmcS.WrapperIncreaseDeffence(di.GetEffect(), 20f);
+                } else {
+                    this.tbmcS.WrapperIncreaseDeffence(di.GetEffect(), 20f);
+                }
                 break;
             case 5:// Attack DOWN
-                this.bmcS.WrapperDecreaseAttack(di.GetEffect(), 20f);
+                if (this.charaData.GetTutorial() == 99) {
+                    this.bmcS.WrapperDecreaseAttack(di.GetEffect(), 20f);
+                } else {
+                    this.tbmcS.WrapperDecreaseAttack(di.GetEffect(), 20f);
+                }
                 break;
             case 6:// Deffence DOWN
-                this.bmcS.WrapperDecreaseDeffence(di.GetEffect(), 20f);
+                if (this.charaData.GetTutorial() == 99) {
+                    this.bmcS.WrapperDecreaseDeffence(di.GetEffect(), 20f);
+                } else {
+                    this.tbmcS.WrapperDecreaseDeffence(di.GetEffect(), 20f);
+                }
                 break;
             case 7:// Percent Life
-                this.bmcS.WrapperPercentRecoveryLife(di.GetEffect());
+                if (this.charaData.GetTutorial() == 99) {
+                    this.bmcS.WrapperPercentRecoveryLife(di.GetEffect());
+                } else {
+                    this.tbmcS.WrapperPercentRecoveryLife(di.GetEffect());
+                }
                 break;
             default: break;
         }
