@@ -852,6 +852,6 @@ public class QuestManageController : MonoBehaviour
     public void TestQuestProgressDown()
     {
         int count = this.charaProgress.GetQuestProgressCount();
-        this.charaProgress.SetQuestProgress(count + 1, false);
+        this.charaProgress.SetQuestProgress(count, false);
     }
 } 
