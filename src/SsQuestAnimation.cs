@@ -76,10 +76,12 @@ public class SsQuestAnimation : MonoBehaviour {
             } else {
                 // Animations are looked up by name "anime_" plus the 1-based number, so the next
                 // one after 2 is "anime_3".
-                int nextAnimeId = ssSpObj.AnimationGetIndexNo("anime_" + (nowAnimeNo + 1));
-                ssSpObj.AnimationStop();
-                ssSpObj.AnimationNo = nextAnimeId;
-                ssSpObj.AnimationPlay(nextAnimeId, 0, ssSpObj.FrameNoInitial, -1);
+                if (nowAnimeNo < ssSpObj.GetAnimationTotalCount()) {
+                    int nextAnimeId = ssSpObj.AnimationGetIndexNo("anime_" + (nowAnimeNo + 1));
+                    ssSpObj.AnimationStop();
+                    ssSpObj.AnimationNo = nextAnimeId;
+                    ssSpObj.AnimationPlay(nextAnimeId, 0, ssSpObj.FrameNoInitial, -1);
+                }
                 nowAnimeNo++;
                 nowMesNo = 1;
 

@@ -65,10 +65,12 @@ public class SsQuestAnimationPedia : MonoBehaviour {
                 UpdateTalkBaloon(qMesList[nowMesNo - 1].GetDirection(), qMesList[nowMesNo - 1].GetText());
             } else {
                 // Next animation is found by name, for example "anime_2" after animation 1.
-                int nextAnimeId = ssSpObj.AnimationGetIndexNo("anime_" + (nowAnimeNo + 1));
-                ssSpObj.AnimationStop();
-                ssSpObj.AnimationNo = nextAnimeId;
-                ssSpObj.AnimationPlay(nextAnimeId, 0, ssSpObj.FrameNoInitial, -1);
+                if (nowAnimeNo < ssSpObj.GetAnimationTotalCount()) {
+                    int nextAnimeId = ssSpObj.AnimationGetIndexNo("anime_" + (nowAnimeNo + 1));
+                    ssSpObj.AnimationStop();
+                    ssSpObj.AnimationNo = nextAnimeId;
+                    ssSpObj.AnimationPlay(nextAnimeId, 0, ssSpObj.FrameNoInitial, -1);
+                }
                 nowAnimeNo++;
                 nowMesNo = 1;
 
