@@ -66,6 +66,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ASupportTheServerNoLongerHoldsOffersNoRequestAndLeaves()
+    {
+        using var play = new Play();
+        play.Registered();
+        play.Menu();
+        play.IntoBattle();
+        play.Server.Users.Remove(play.Server.UserById(101));
+        play.WinBattle();
+        play.Do("click RewardPopup/Button-RewardOk", "wait 3");
+        play.Stop();
+        Assert.Contains("scene Menu", play.Err.Substring(play.Err.IndexOf("scene battle")));
+    }
+
+    [Fact]
     public void LosingAQuestLeavesWithoutRewards()
     {
         using var play = new Play();
@@ -159,6 +173,21 @@ public class BattleSkillItemTests
         play.Stop();
         Assert.Contains("useSkill name:First Aid skill_id:1", play.Err);
         Assert.Contains("\"itemId\":\"22\",\"itemCount\":\"4\"", play.Saved()["invItem"]);
+    }
+
+    [Fact]
+    public void TheBarrierShowsItsGuardsAndTheScoreGaugeKeepsDraining()
+    {
+        using var play = new Play();
+        play.Registered();
+        Equip(play, 7, 0, 0);
+        play.Menu();
+        play.IntoBattle();
+        for (int i = 0; i < 6; i++) { play.SolvePuzzle(); play.Do("wait 2.5"); }
+        play.Do("click Button-SkillBtn", "wait 0.1", "click PopupBattle/Button-PopupBtnLeft3", "wait 3");
+        Assert.Contains("Panel-basePanel/GuardIcon_2", play.Do("show GuardIcon_2"));
+        Assert.True(int.Parse(play.Label("Label-ScorePercent")) < 130);
+        play.Stop();
     }
 
     [Fact]
