@@ -305,14 +305,15 @@ public class StatusManageController : MonoBehaviour
 		DataCharacterArmor tmpChaAmr = dcai.SearchCharaArmorByUniqueId (tmpArmrUId);
 
 		//IDステータス変換 
-		DataWeapon tmpWpn = loadXmlObj.GetWeaponsInfo ((uint)tmpChaWpn.GetWeaponId ());
-		DataArmor tmpAmr = loadXmlObj.GetArmorsInfo ((uint)tmpChaAmr.GetArmorId ());
+		// Nothing equipped (no owned piece has the set id) shows なし, as the skill does.
+		DataWeapon tmpWpn = (tmpChaWpn == null) ? null : loadXmlObj.GetWeaponsInfo ((uint)tmpChaWpn.GetWeaponId ());
+		DataArmor tmpAmr = (tmpChaAmr == null) ? null : loadXmlObj.GetArmorsInfo ((uint)tmpChaAmr.GetArmorId ());
 
 		//wpn.textに武器の名前を挿入
-		dispObj.transform.FindChild ("Label-Wep").gameObject.GetComponent<UILabel> ().text = tmpWpn.GetName ();
+		dispObj.transform.FindChild ("Label-Wep").gameObject.GetComponent<UILabel> ().text = (tmpWpn == null) ? "なし" : tmpWpn.GetName ();
 		
 		//wpn.textにアーマーの名前を挿入
-		dispObj.transform.FindChild ("Label-Amr").gameObject.GetComponent<UILabel> ().text = tmpAmr.GetName ();
+		dispObj.transform.FindChild ("Label-Amr").gameObject.GetComponent<UILabel> ().text = (tmpAmr == null) ? "なし" : tmpAmr.GetName ();
 
 
 		// アイテム

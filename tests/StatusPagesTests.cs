@@ -110,6 +110,21 @@ public class StatusPagesTests
     }
 
     [Fact]
+    public void WithNoWeaponEquippedTheStatusPageStillShowsTheArmorAndTheItemSlot()
+    {
+        using var play = new Play();
+        play.Registered();
+        var prefs = play.Saved();
+        prefs["dcset"] = prefs["dcset"].Replace("\"set_wep\":1", "\"set_wep\":0").Replace("id_1\":0", "id_1\":34").Replace("count_1\":0", "count_1\":1");
+        play.Save(prefs);
+        play.Menu();
+        Assert.Equal(new[] { "なし", "Cloth Vest" }, new[] { play.Label("Sprite-DispEquip/Label-Wep"), play.Label("Sprite-DispEquip/Label-Amr") });
+        Assert.Equal(new[] { "Panel-Menu/Status/SettingItem/Sprite-Slot2 sprite=:item_icon_0034" }, play.Do("show SettingItem").Skip(2));
+        play.Stop();
+        Assert.DoesNotContain("Exception", play.Err);
+    }
+
+    [Fact]
     public void FashionTabsListTheirPartsAndWearingOneChangesTheAvatarAndLabels()
     {
         using var play = new Play();
