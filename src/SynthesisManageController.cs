@@ -1177,8 +1177,8 @@ public class SynthesisManageController : MonoBehaviour
 			dcwInfo.SetEquipLv( aftLevel );
 			dcwInfo.SetExp( aftNextExp );
 			dcwInfo.SetNextExp( aftNextExpTotal );
-			// The attack value is reset to the master table's base attack rather than the
-			// previewed afterSpec.
+			// SetWeaponAtk scales the master table's base attack by the level just set, which
+			// gives the previewed afterSpec.
 			dcwInfo.SetWeaponAtk( (int)dwInfo.GetAtk() );
 			Debug.Log( "a_lv:" + dcwInfo.GetEquipLv() + " a_spec:" + dcwInfo.GetWeaponAtk() + " a_nextExp:" + dcwInfo.GetNextExp() );
 			/* 装備していた場合 */
@@ -1717,9 +1717,10 @@ public class SynthesisManageController : MonoBehaviour
 	/// </summary>
 	public void ReceiveFinishSynthesis()
 	{
-		// The view returns to step 1 and the base list is rebuilt, so fused materials disappear
-		// and the new levels show.
+		// The view returns to step 1 and the base list is rebuilt from its first page, so fused
+		// materials disappear and the new levels show; the list may have shrunk below the page.
 		this.ReceiveInitProgressPage( 1 );
+		this.nowPage = 1;
 		this.InitSynthesisView();
 	}
 

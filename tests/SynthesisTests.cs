@@ -45,6 +45,20 @@ public class SynthesisTests
     }
 
     [Fact]
+    public void AFusionOnTheSecondPageThatShrinksTheListToOnePageShowsTheFirstPage()
+    {
+        using var play = new Play();
+        StatusPagesTests.Holding(play, Enumerable.Repeat((2, 1, 0, 12), 40).ToArray());
+        play.Menu().Do("click Button-Synthesis", "wait 2.2", "click Sprite-RightArrow", "click Button-WeaponIcon040", "click Sprite-PopupConfirmWeapon/Button-ActionButton",
+            "wait 0.1", "click Button-WeaponIcon000", "click Button-WeaponIcon001", "click SynthesisMatOk", "wait 0.1", "click Button-SynGo", "wait 0.1",
+            "click Sprite-PopupFrame", "click PopupSynResult/Button-Ok", "wait 0.1");
+        Assert.Equal("1/1", play.Label("Sprite-FramePage/Label-Page"));
+        Assert.Equal(39, play.Do("show Grid-DispSynthesisIcon").Count(l => l.Contains("/Label-UniqueId label=")));
+        play.Stop();
+        Assert.DoesNotContain("Exception", play.Err);
+    }
+
+    [Fact]
     public void APieceReachingLevelTenOnItsLastPointEvolvesAnimatedOrSkipped()
     {
         using var play = new Play();
