@@ -384,6 +384,7 @@ public class EquipChgManageController : MonoBehaviour
 		{
 			Destroy(item.gameObject);
 		}
+		gridObj.transform.DetachChildren();
 	}
 
 	private void getUseWeaponList()

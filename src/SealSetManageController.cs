@@ -42,8 +42,8 @@ public class SealSetManageController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Removes the old icons; Destroy takes effect at the end of the frame, so old and new icons
-	/// share the grid until then.
+	/// Removes the old icons; Destroy takes effect at the end of the frame, so they are also
+	/// detached at once and the grid places only the new icons.
 	/// </summary>
 	private void InitSealList ()
 	{
@@ -52,6 +52,7 @@ public class SealSetManageController : MonoBehaviour
 		foreach (Transform child in gridDisp.transform) {
 			Destroy (child.gameObject);
 		}
+		gridDisp.transform.DetachChildren ();
 	}
 
 	//現在セットしているスキルを画面右下に表示する

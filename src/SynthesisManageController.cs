@@ -353,6 +353,7 @@ public class SynthesisManageController : MonoBehaviour
 		{
 			GameObject.Destroy( child.gameObject );
 		}
+		gridObj.transform.DetachChildren();
 	}
 
 	/// <summary>
@@ -366,6 +367,7 @@ public class SynthesisManageController : MonoBehaviour
 		{
 			GameObject.Destroy( child.gameObject );
 		}
+		gridObj.transform.DetachChildren();
 	}
 
 	/// <summary>

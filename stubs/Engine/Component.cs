@@ -113,6 +113,7 @@ namespace UnityEngine
         internal Transform root { get { return parentT == null ? this : parentT.root; } }
         public int childCount { get { go.Use(); return children.Count; } }
         public Transform GetChild(int index) { go.Use(); return children[index]; }
+        public void DetachChildren() { go.Use(); foreach (Transform c in children.ToList()) c.SetParent(null); }
 
         internal Transform ChildNamed(string childName, bool activeOnly)
         {
