@@ -519,9 +519,11 @@ public class SystemManageController : MonoBehaviour
     // 戻るアニメーション完了後、表示していたページを削除してTOPを表示
     private void CompleteBackAnimation( string objName ) 
     {
-        // Removes the page that slid away, then rebuilds the top page and resets the page number
-        // to 1.
+        // Removes the page that slid away (the option page's volume polling goes with its
+        // sliders), then rebuilds the top page and resets the page number to 1.
         Destroy(rootObj.transform.FindChild(objName).gameObject) ;
+        StopCoroutine("CoroutineWatchingVolumeBgm");
+        StopCoroutine("CoroutineWatchingVolumeSound");
         nowPage = 1;
         rootObj.transform.FindChild("Button-back").gameObject.SetActive (false);
         DispSystemTop();
