@@ -146,7 +146,7 @@ public class DataCharacterArmor {
 		int tmpLv = this.equipLv;
 		int tmpNextExp = this.nextExp;
 		int tmpExp = this.exp + e;
-		while (tmpNextExp <= tmpExp) {
+		while (tmpNextExp <= tmpExp && tmpLv < 10) {
 			tmpLv = tmpLv + 1;
 			tmpExp = tmpExp - tmpNextExp;
 			tmpNextExp = Common.CalculateNextExp(tmpLv,r);
